@@ -1,0 +1,11 @@
+using PCSC;
+
+namespace ARMBoard
+{
+	/// <summary>
+	/// Defines an enumeration of IO lines
+	/// </summary>
+	public class DevIoCtlMn : IoCtlMn
+	{
+	}
+}
