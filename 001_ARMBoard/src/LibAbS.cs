@@ -969,10 +969,10 @@ namespace ARMBoard
 			// adding types to the AppDomain.
 			AssemblyName assemblyName = new AssemblyName("AbLib");
 			AssemblyBuilder assemblyBuilder =
-				AppDomain.CurrentDomain.DefineDynamicAssembly(assemblyName, AssemblyBuilderAccess.RunAndSave);
+				AssemblyBuilder.DefineDynamicAssembly(assemblyName, AssemblyBuilderAccess.Run);
 
 			ModuleBuilder modBldr =
-				assemblyBuilder.DefineDynamicModule(assemblyName.Name, assemblyName.Name + ".dll");
+				assemblyBuilder.DefineDynamicModule(assemblyName.Name);
 
 			TypeBuilder typeBldr = modBldr.DefineType("AbLibType",
 									TypeAttributes.UnicodeClass | TypeAttributes.Public);

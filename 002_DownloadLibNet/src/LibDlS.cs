@@ -989,13 +989,12 @@ namespace DownloadLibNet
         private void LoadLib(string libName)
         {
             AssemblyName assemblyName = new AssemblyName("DlLib");
-            AssemblyBuilder asmBuilder = AppDomain.CurrentDomain.
+            AssemblyBuilder asmBuilder = AssemblyBuilder.
                                                    DefineDynamicAssembly(assemblyName,
-                                                   AssemblyBuilderAccess.RunAndSave);
+                                                   AssemblyBuilderAccess.Run);
 
             ModuleBuilder modBuilder = asmBuilder.
-                                        DefineDynamicModule(assemblyName.Name,
-                                        (assemblyName.Name + ".dll"));
+                                        DefineDynamicModule(assemblyName.Name);
 
             TypeBuilder libType = modBuilder.DefineType("AbLibType", TypeAttributes.Public | TypeAttributes.UnicodeClass);
 
