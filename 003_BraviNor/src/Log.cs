@@ -98,22 +98,22 @@ namespace BraviNor
         private CallbackDelegateInt m_LogCallbackInt;
         private CallbackDelegate m_LogCallback;
 
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phLog_Init")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phLog_Init")]
         private static extern UInt16 phLog_Init(IntPtr pLogCallback, IntPtr pRegisterEntries, UInt16 wNumRegisterEntries);
 
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phLog_Register")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phLog_Register")]
         private static extern UInt16 phLog_Register(IntPtr pDataParams, IntPtr pLogEntries, UInt16 wNumEntries);
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phLog_AddString")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phLog_AddString")]
         private static extern void phLog_AddString(IntPtr pDataParams, byte bLogType, char[] pString);
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phLog_AddParam_Uint8")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phLog_AddParam_Uint8")]
         private static extern void phLog_AddParam_Uint8(IntPtr pDataParams, byte bLogType, char[] pName, ref byte pParam);
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phLog_AddParam_Uint16")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phLog_AddParam_Uint16")]
         private static extern void phLog_AddParam_Uint16(IntPtr pDataParams, byte bLogType, char[] pName, ref byte pParam);
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phLog_AddParam_Uint32")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phLog_AddParam_Uint32")]
         private static extern void phLog_AddParam_Uint32(IntPtr pDataParams, byte bLogType, char[] pName, ref byte pParam);
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phLog_AddParam_Buffer")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phLog_AddParam_Buffer")]
         private static extern void phLog_AddParam_Buffer(IntPtr pDataParams, byte bLogType, char[] pName, ref byte pParam, UInt16 wLength);
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phLog_Execute")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phLog_Execute")]
         private static extern void phLog_Execute(IntPtr pDataParams, byte bOption);
 
         /// <summary>

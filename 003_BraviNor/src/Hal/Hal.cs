@@ -45,63 +45,63 @@ namespace BraviNor.Hal
         /// All these functions take the address of the pinned parameter block of the hardware
         /// layer.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_Exchange(IntPtr pDataParams, ushort wOption, byte[] pTxBuffer, ushort wTxLength, ref IntPtr ppRxBuffer, ref ushort pRxLength);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_Transmit(IntPtr pDataParams, ushort wOption, byte[] pTxBuffer, ushort wTxLength);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_Receive(IntPtr pDataParams, ushort wOption, ref IntPtr ppRxBuffer, ref ushort pRxLength);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_ApplyProtocolSettings(IntPtr pDataParams, byte bCardType);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_MfcAuthenticateKeyNo(IntPtr pDataParams, byte bBlockNo, byte bKeyType, ushort wKeyNo, ushort wKeyVersion, byte[] pUid);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_MfcAuthenticate(IntPtr pDataParams, byte bBlockNo, byte bKeyType, byte[] pKey, byte[] pUid);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_SetConfig(IntPtr pDataParams, ushort wConfig, ushort wValue);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_GetConfig(IntPtr pDataParams, ushort wConfig, ref ushort pValue);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_FieldOn(IntPtr m_pDataParams);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_FieldOff(IntPtr m_pDataParams);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_FieldReset(IntPtr pDataParams);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_Wait(IntPtr pDataParams, byte bUnit, ushort wTimeout);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_Autocoll(IntPtr pDataParams, ushort wMode, ref IntPtr ppRxBuffer, ref ushort pRxLength, ref ushort pProtParams);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_WriteRegister(IntPtr pDataParams, byte bAddress, byte bValue);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_ReadRegister(IntPtr pDataParams, byte bAddress, ref byte pValue);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_Pn5180_Instr_WriteRegister(IntPtr pDataParams, byte bAddress, uint bValue);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_Pn5180_Instr_ReadRegister(IntPtr pDataParams, byte bAddress, ref uint pValue);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_Lpcd(IntPtr pDataParams);
 
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_I18000p3m3Inventory(IntPtr pDataParams, byte[] pSelCmd, byte bSelCmdLen, byte bNumValidBitsinLastByte, byte[] pBeginRndCmd, byte bTSprocessing, ref IntPtr ppRxBuffer, ref ushort wRxBufferLen);
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         static extern ushort phhalHw_I18000p3m3ResumeInventory(IntPtr pDataParams, ref IntPtr ppRxBuffer, ref ushort wRxBufferLen);
 
         /// <summary>

@@ -36,6 +36,10 @@ namespace BraviNor.Hal {
             LPCD_MODE = 0x71,
             /**  config: Configures the LPCD reference value*/
             LPCD_REF = 0x72,
+            /**  config: The LPCD mode under the name the tool uses */
+            DPC_TIME = LPCD_MODE,
+            /**  config: Configures the card detection time, in us */
+            TIME_TO_DETECT = 0x73,
         }
 
         /** Defines available LPCD modes */
@@ -45,7 +49,9 @@ namespace BraviNor.Hal {
             /** Use closed-loop Power down mode with polling wakeup*/
             POWERDOWN = 0x01,
             /**Use guarded closed-loop Power down mode with polling wakeup*/
-            POWERDOWN_GUARDED = 0x02
+            POWERDOWN_GUARDED = 0x02,
+            /** Stay active between detections: no power down, no detection time */
+            ACTIVE_MODE = 0x03
         }
         /** Defines lpcd option */
         public enum LpcdOption : byte

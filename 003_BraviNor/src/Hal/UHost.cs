@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using BraviNor.Con;
 
 
 namespace BraviNor.Hal
@@ -400,7 +399,7 @@ namespace BraviNor.Hal
         {
             IntPtr pointer = new IntPtr();
             UInt16 length = 0;
-            BraviNor.Con.Status_t wStatus = (BraviNor.Con.Status_t)phhalHw_UHost_TestOS_TransparentExchange(m_pDataParams, pTxBuffer, (ushort)pTxBuffer.Length, out pointer, out length);
+            Status_t wStatus = (Status_t)phhalHw_UHost_TestOS_TransparentExchange(m_pDataParams, pTxBuffer, (ushort)pTxBuffer.Length, out pointer, out length);
             if (pointer != IntPtr.Zero && length > 0)
             {
                 pRxBuffer = new Byte[length];

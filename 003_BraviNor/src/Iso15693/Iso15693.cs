@@ -18,58 +18,58 @@ namespace BraviNor.Iso15693
 		/// </summary>
 		protected System.Runtime.InteropServices.GCHandle m_pDataParamsInt;
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_ReadSingleBlock(IntPtr pDataParams, byte bOption, byte bBlockNo, ref IntPtr ppRxBuffer, ref ushort pRxLength);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_ExtendedReadSingleBlock(IntPtr pDataParams, byte bOption, ushort wBlockNo, ref IntPtr ppRxBuffer, ref ushort pRxLength);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_ReadMultipleBlocks(IntPtr pDataParams, byte bOption, byte bBlockNo, ushort wNumBlocks, ref IntPtr ppRxBuffer, ref ushort pRxLength);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_ExtendedReadMultipleBlocks(IntPtr pDataParams, byte bOption, ushort bBlockNo, ushort wNumBlocks, ref IntPtr ppRxBuffer, ref ushort pRxLength);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_WriteSingleBlock(IntPtr pDataParams, byte bOption, byte bBlockNo, byte[] pTxBuffer, ushort wTxLength);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_ExtendedWriteSingleBlock(IntPtr pDataParams, byte bOption, ushort bBlockNo, byte[] pTxBuffer, ushort wTxLength);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_WriteMultipleBlocks(IntPtr pDataParams, byte bOption, byte bBlockNo, ushort wNumBlocks, byte[] pTxBuffer, ushort wTxLength);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_ExtendedWriteMultipleBlocks(IntPtr pDataParams, byte bOption, ushort bBlockNo, ushort wNumBlocks, byte[] pTxBuffer, ushort wTxLength);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_LockBlock(IntPtr pDataParams, byte bOption, byte bBlockNo);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_ExtendedLockBlock(IntPtr pDataParams, byte bOption, ushort bBlockNo);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_WriteAFI(IntPtr pDataParams, byte bOption, byte bAfi);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_LockAFI(IntPtr pDataParams, byte bOption);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_WriteDSFID(IntPtr pDataParams, byte bOption, byte bDsfid);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_LockDSFID(IntPtr pDataParams, byte bOption);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_GetSystemInformation(IntPtr pDataParams, ref IntPtr ppRxBuffer, ref ushort pRxLength);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_ExtendedGetSystemInformation(IntPtr pDataParams, ref IntPtr ppRxBuffer, ref ushort pRxLength);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_GetMultipleBlockSecurityStatus(IntPtr pDataParams, byte bBlockNo, ushort wNumBlocks, ref IntPtr ppRxBuffer, ref ushort pRxLength);
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		static extern ushort phalI15693_ExtendedGetMultipleBlockSecurityStatus(IntPtr pDataParams, ushort bBlockNo, ushort wNumBlocks, ref IntPtr ppRxBuffer, ref ushort pRxLength);
 
 		/// <summary>
@@ -444,7 +444,7 @@ namespace BraviNor.Iso15693
 		/// </summary>
 		private DataParams_t[] m_DataParamsInt;
 
-		[DllImport("NxpRdLib.dll")]
+		[DllImport("ObsariaRdLib.dll")]
 		private static extern ushort phalI15693_Sw_Init(ref DataParams_t m_pDataParams, ushort wSizeOfDataParams, IntPtr pPalSli15693DataParams);
 
 		/// <summary>

@@ -32,7 +32,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_WritePerso(IntPtr pDataParams,
                                        byte bLayer4Comm,
                                        ushort wBlockNr,
@@ -41,13 +41,13 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_CommitPerso(IntPtr pDataParams, byte bLayer4Comm);
 
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_AuthenticateSL0(IntPtr pDataParams,
                                             byte bLayer4Comm,
                                             byte bFirstAuth,
@@ -64,7 +64,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_AuthenticateSL1(IntPtr pDataParams,
                                             byte bLayer4Comm,
                                             byte bFirstAuth,
@@ -81,7 +81,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_AuthenticateSL2(IntPtr pDataParams,
                                             byte bLayer4Comm,
                                             byte bFirstAuth,
@@ -99,7 +99,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_AuthenticateClassicSL2(IntPtr pDataParams,
                                                     byte bBlockNo,
                                                     byte bKeyType,
@@ -111,7 +111,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_MultiBlockRead(IntPtr pDataParams,
                                            byte bBlockNr,
                                            byte bNumBlocks,
@@ -120,7 +120,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_MultiBlockWrite(IntPtr pDataParams,
                                             byte bBlockNr,
                                             byte bNumBlocks,
@@ -129,7 +129,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_Write(IntPtr pDataParams,
                                   byte bEncrypted,
                                   byte bWriteMaced,
@@ -140,7 +140,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_WriteValue(IntPtr pDataParams,
                                        byte bEncrypted,
                                        byte bWriteMaced,
@@ -151,7 +151,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_ChangeKey(IntPtr pDataParams,
                                       byte bChangeKeyMaced,
                                       ushort wBlockNr,
@@ -163,7 +163,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_AuthenticateSL3(IntPtr pDataParams,
                                             byte bFirstAuth,
                                             ushort wBlockNr,
@@ -179,7 +179,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_Read(IntPtr pDataParams,
                                  byte bEncrypted,
                                  byte bReadMaced,
@@ -191,7 +191,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_ReadValue(IntPtr pDataParams,
                                       byte bEncrypted,
                                       byte bReadMaced,
@@ -203,13 +203,13 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_ResetAuth(IntPtr pDataParams);
 
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_Increment(IntPtr pDataParams,
                                       byte bIncrementMaced,
                                       ushort wBlockNr,
@@ -218,7 +218,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_Decrement(IntPtr pDataParams,
                                       byte bDecrementMaced,
                                       ushort wBlockNr,
@@ -227,7 +227,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_IncrementTransfer(IntPtr pDataParams,
                                               byte bIncrementTransferMaced,
                                               ushort wSourceBlockNr,
@@ -237,7 +237,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_DecrementTransfer(IntPtr pDataParams,
                                               byte bDecrementTransferMaced,
                                               ushort wSourceBlockNr,
@@ -247,7 +247,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_Transfer(IntPtr pDataParams,
                                      byte bTransferMaced,
                                      ushort wBlockNr);
@@ -255,7 +255,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_Restore(IntPtr pDataParams,
                                     byte bRestoreMaced,
                                     ushort wBlockNr);
@@ -263,7 +263,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_ProximityCheck(IntPtr pDataParams,
                                            byte bGenerateRndC,
                                            byte[] pRndC,
@@ -274,7 +274,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_ResetSecMsgState(IntPtr pDataParams);
 
         /// <summary>    

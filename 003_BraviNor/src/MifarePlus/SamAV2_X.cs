@@ -35,7 +35,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SAM AV2 X implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_SamAV2_X_Init(ref DataParams_t m_pDataParams,
                                          ushort wSizeOfDataParams,
                                          IntPtr pHalDataParams,

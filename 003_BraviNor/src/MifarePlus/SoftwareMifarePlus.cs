@@ -54,7 +54,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_Sw_Init(ref DataParams_t m_pDataParams,
                                    ushort wSizeOfDataParams,
                                    IntPtr pPalMifare,
@@ -67,13 +67,13 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_Sw_Cmd_PrepareProximityCheck(IntPtr pDataParams);
 
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_Sw_Cmd_ProximityCheck(IntPtr pDataParams,
                                                  byte bGenerateRndC,
                                                  byte[] pRndC,
@@ -83,7 +83,7 @@ namespace BraviNor.MifarePlus
         /// <summary>
         /// Intermediate function for SW implementation.
         /// </summary>
-        [DllImport("NxpRdLib.dll")]
+        [DllImport("ObsariaRdLib.dll")]
         private static extern ushort phalMfp_Sw_Cmd_VerifyProximityCheck(IntPtr pDataParams,
                                                      byte[] pRndRC,
                                                      byte bPps1);

@@ -16,26 +16,26 @@ namespace BraviNor.NfcPeerToPeer
         /// </summary>
         public IntPtr m_pDataParams { get { return m_pDataParamsInt.AddrOfPinnedObject(); } }
 
-        [DllImport("NxpRdLib.dll", EntryPoint = "phpalI18092mT_ResetProtocol")]
+        [DllImport("ObsariaRdLib.dll", EntryPoint = "phpalI18092mT_ResetProtocol")]
         private static extern UInt16 phpalI18092mT_ResetProtocol(IntPtr pDataParams);
 
-        [DllImport("NxpRdLib.dll", EntryPoint = "phpalI18092mT_Rtox")]
+        [DllImport("ObsariaRdLib.dll", EntryPoint = "phpalI18092mT_Rtox")]
         private static extern UInt16 phpalI18092mT_Rtox(IntPtr pDataParams);
 
-        [DllImport("NxpRdLib.dll", EntryPoint = "phpalI18092mT_Activate")]
+        [DllImport("ObsariaRdLib.dll", EntryPoint = "phpalI18092mT_Activate")]
         private static extern UInt16 phpalI18092mT_Activate(IntPtr pDataParams, Byte[] pAtrReq, UInt16 wAtrReqLength, Byte[] pAtrRes, UInt16 wAtrResLength,
             ref IntPtr pGeneralDataBytes, ref UInt16 wGeneralDataBytesLength);
 
-        [DllImport("NxpRdLib.dll", EntryPoint = "phpalI18092mT_Transmit")]
+        [DllImport("ObsariaRdLib.dll", EntryPoint = "phpalI18092mT_Transmit")]
         private static extern UInt16 phpalI18092mT_Transmit(IntPtr pDataParams, UInt16 wOption, Byte[] pTransportDataBytes, UInt16 wTransportDataBytesLength);
 
-        [DllImport("NxpRdLib.dll", EntryPoint = "phpalI18092mT_Receive")]
+        [DllImport("ObsariaRdLib.dll", EntryPoint = "phpalI18092mT_Receive")]
         private static extern UInt16 phpalI18092mT_Receive(IntPtr pDataParams, UInt16 wOption, ref IntPtr pTransportDataBytes, ref UInt16 wTransportDataBytesLength);
 
-        [DllImport("NxpRdLib.dll", EntryPoint = "phpalI18092mT_SetConfig")]
+        [DllImport("ObsariaRdLib.dll", EntryPoint = "phpalI18092mT_SetConfig")]
         private static extern UInt16 phpalI18092mT_SetConfig(IntPtr pDataParams, UInt16 wConfig, UInt16 wValue);
 
-        [DllImport("NxpRdLib.dll", EntryPoint = "phpalI18092mT_GetConfig")]
+        [DllImport("ObsariaRdLib.dll", EntryPoint = "phpalI18092mT_GetConfig")]
         private static extern UInt16 phpalI18092mT_GetConfig(IntPtr pDataParams, UInt16 wConfig, ref UInt16 wValue);
 
         public Status_t ResetProtocol()
@@ -151,7 +151,7 @@ namespace BraviNor.NfcPeerToPeer
         SoftwareProtocol.DataParams_t[] m_DataParamsInt;
 
         // Init
-        [DllImport("NxpRdLib.dll", EntryPoint = "phpalI18092mT_Sw_Init")]
+        [DllImport("ObsariaRdLib.dll", EntryPoint = "phpalI18092mT_Sw_Init")]
 
         static extern UInt16 phpalI18092mT_Sw_Init(ref SoftwareProtocol.DataParams_t m_pDataParams, UInt16 wSizeOfDataParams, IntPtr pHalDataParams, IntPtr pRtoxCallback);
 

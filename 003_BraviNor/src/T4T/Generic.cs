@@ -139,8 +139,8 @@ namespace BraviNor.T4T
         /// </summary>
         public int this[Config wConfig]
         {
-            get { int value; Status_t status = GetConfig(wConfig, out value); if (!(status.Error == Error_Gen.SUCCESS)) throw new Exception(status.ToString()); return value; }
-            set { Status_t status = SetConfig(wConfig, value); if (!(status.Error == Error_Gen.SUCCESS)) throw new Exception(status.ToString()); }
+            get { int value; Status_t status = GetConfig(wConfig, out value); if (!status.Equals(Error_Gen.SUCCESS)) throw new Exception(status.ToString()); return value; }
+            set { Status_t status = SetConfig(wConfig, value); if (!status.Equals(Error_Gen.SUCCESS)) throw new Exception(status.ToString()); }
         }
 
         /// <summary>

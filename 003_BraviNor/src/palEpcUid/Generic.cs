@@ -14,19 +14,19 @@ namespace BraviNor.palEpcUid
         /// Entry points of the EPC/UID protocol layer. Each takes the pinned parameter block of the
         /// derived class.
         /// </summary>
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phpalEpcUid_ActivateCard")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phpalEpcUid_ActivateCard")]
         private static extern UInt16 phpalEpcUid_ActivateCard(IntPtr pDataParams, byte bTagType, byte bNumSlots, byte[] pMask, byte bMaskBitLength, byte bHash, Byte[] pRxBuffer, ref byte pRxLength, ref byte pMoreCardsAvailable);
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phpalEpcUid_BeginRound")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phpalEpcUid_BeginRound")]
         private static extern UInt16 phpalEpcUid_BeginRound(IntPtr pDataParams, byte bTagType, byte bNumSlots, byte[] pMask, byte bMaskBitLength, byte bHash, Byte[] pRxBuffer, ref byte pRxLength);
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phpalEpcUid_CloseSlot")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phpalEpcUid_CloseSlot")]
         private static extern UInt16 phpalEpcUid_CloseSlot(IntPtr pDataParams, byte bOption, Byte[] pRxBuffer, ref byte pRxLength);
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phpalEpcUid_FixSlot")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phpalEpcUid_FixSlot")]
         private static extern UInt16 phpalEpcUid_FixSlot(IntPtr pDataParams, byte bTagType, byte[] pMask, byte bMaskBitLength);
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phpalEpcUid_Write")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phpalEpcUid_Write")]
         private static extern UInt16 phpalEpcUid_Write(IntPtr pDataParams, byte bTagType, byte bBlockNo, byte bData);
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phpalEpcUid_Destroy")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phpalEpcUid_Destroy")]
         private static extern UInt16 phpalEpcUid_Destroy(IntPtr pDataParams, byte bTagType, byte[] pData, byte bDataLength, byte[] pDestroyCode);
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phpalEpcUid_GetSerialNo")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phpalEpcUid_GetSerialNo")]
         private static extern UInt16 phpalEpcUid_GetSerialNo(IntPtr pDataParams, Byte[] pRxBuffer, ref byte pRxLength);
 
         #endregion

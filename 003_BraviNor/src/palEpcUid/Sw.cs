@@ -35,7 +35,7 @@ namespace BraviNor.palEpcUid
 
         private DataParams_t[] m_DataParamsInt;
 
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phpalEpcUid_Sw_Init")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phpalEpcUid_Sw_Init")]
         private static extern UInt16 phpalEpcUid_Sw_Init(ref DataParams_t m_pDataParams, UInt16 wSizeOfDataParams, IntPtr pHalDataParams);
 
         public Status_t Init(BraviNor.Hal.Generic pHal)

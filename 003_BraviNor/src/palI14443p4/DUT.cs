@@ -18,7 +18,7 @@ namespace BraviNor.palI14443p4
 
         private DataParams_t[] m_DataParamsInt;
 
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phpalI14443p4_DUT_Init")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phpalI14443p4_DUT_Init")]
         private static extern UInt16 phpalI14443p4_DUT_Init(ref DataParams_t m_pDataParams, UInt16 wSizeOfDataParams, IntPtr pHalDataParams);
 
         public Status_t Init(Hal.DUT pHal)

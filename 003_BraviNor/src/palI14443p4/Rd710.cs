@@ -19,7 +19,7 @@ namespace BraviNor.palI14443p4
 
         private DataParams_t[] m_DataParamsInt;
 
-        [DllImportAttribute("NxpRdLib.dll", EntryPoint = "phpalI14443p4_Rd710_Init")]
+        [DllImportAttribute("ObsariaRdLib.dll", EntryPoint = "phpalI14443p4_Rd710_Init")]
         private static extern UInt16 phpalI14443p4_Rd710_Init(ref DataParams_t m_pDataParams, UInt16 wSizeOfDataParams, IntPtr pHalDataParams);
 
         public Status_t Init(Hal.Rd710 pHal)
