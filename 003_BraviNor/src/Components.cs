@@ -75,7 +75,7 @@ namespace BraviNor.alMfc
 
 namespace BraviNor.alMfdf
 {
-    public abstract class Generic : ComponentBase { }
+    public abstract partial class Generic : ComponentBase { }
     public enum Error : byte { }
 }
 
