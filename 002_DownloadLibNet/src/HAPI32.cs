@@ -5,6 +5,7 @@ namespace DownloadLibNet
 {
     public enum TestOsVer : int
     {
+        PLATFORM_WINDOWS = 0, //No test mode: the library runs on the Windows host as is
         MRA1 = 1,       //Test MRA1 mode
         MRA1_1 = 2,     //Test MRA1.1 mode
         MRA2 = 3        //Test MRA2 mode

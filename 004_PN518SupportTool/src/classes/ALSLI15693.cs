@@ -14,7 +14,7 @@ namespace PN518SupportTool.classes
     class ALSLI15693
     {
 
-        private BraviNor.alI15693.Sw alsli15693;
+        private BraviNor.Iso15693.SoftwareIso15693 alsli15693;
 
         /// <summary>
         /// Must run before ReadSingleBlock, which otherwise calls through a null alsli15693. Each
@@ -24,9 +24,9 @@ namespace PN518SupportTool.classes
         {
             StatusMessage returnSt = new StatusMessage(new Status_t(), "ALSLI15693Init", LogEventType.COMMAND_STATUS_SUCCESS, null);
             TraceMessage msgSt;
-            BraviNor.palSli15693.Sw palsli15693_sw = pal.getPAL();
+            BraviNor.PalIso15693.Sw palsli15693_sw = pal.getPAL();
             Pn5180 halpn5180 = hal.getHAL();
-            alsli15693 = new BraviNor.alI15693.Sw();
+            alsli15693 = new BraviNor.Iso15693.SoftwareIso15693();
 
             PN518GUI_Tools.CheckSuccess(alsli15693.Init(palsli15693_sw), ref returnSt);
 
@@ -58,7 +58,7 @@ namespace PN518SupportTool.classes
 
             // The read uses the tag state left by the protocol layer; this method does not run an
             // inventory first.
-            PN518GUI_Tools.CheckSuccess(alsli15693.ReadSingleBlock(BraviNor.alI15693.Generic.Option.DEFAULT, bBlockNum, out byte[] blockData), ref returnSt);
+            PN518GUI_Tools.CheckSuccess(alsli15693.ReadSingleBlock(BraviNor.Iso15693.Generic.Option.DEFAULT, bBlockNum, out byte[] blockData), ref returnSt);
 
             output = new MessageOutput(OutputType.READ_BLOCK_SLI, blockData);
             displaySt = new DisplayMessage(KeyMessage.DISPLAY_SLI_BLOCK, new List<MessageOutput> { output }, null);

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using BraviNor.Hal;
-using BraviNor.Rc663;
 using BraviNor;
 using System.Windows.Controls;
 

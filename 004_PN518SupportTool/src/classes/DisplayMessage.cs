@@ -16,6 +16,10 @@ namespace PN518SupportTool.classes
         private List<MessageInput> input;
 
         /***************************Constructor*********************************************/
+        public DisplayMessage(KeyMessage key) : this(key, null, null)
+        {
+        }
+
         public DisplayMessage(KeyMessage key, List<MessageOutput> output, List<MessageInput> input)
         {
             this.key = key;

@@ -106,10 +106,11 @@ namespace PN518SupportTool.classes
             }
             foreach (Protocol protocol in regionToAdd.getListProtocol())
             {
-                // protocolsMax starts at 0, not at dataMin, so it holds the total register size in
-                // bytes rather than an end address.
+                // protocolsMax first adds up the register sizes in bytes; the start is added after
+                // the loop, so that it is the end address of the region.
                 protocolsMax = protocolsMax + (ulong)(protocol.getListRegister().Count * 5);
             }
+            protocolsMax += dataMin;
             ulong protocolMin, protocolMax;
             if (regionData != null)
             {

@@ -1321,10 +1321,10 @@ namespace PN518SupportTool.classes
 
             reader.Close();
 
-            // After parsing, there must be exactly one AUX1 pin and exactly one AUX2 pin, each of
+            // After parsing, there must be exactly one BUSY pin and exactly one AUX2 pin, each of
             // type ANALOG or BOTH. The reader is already closed at this point, so this error
             // carries no line number.
-            var oPAUX1 = from o in listPin where (o.getName() == "AUX1" && (o.getType() == OutputPinType.ANALOG || o.getType() == OutputPinType.BOTH)) select o;
+            var oPAUX1 = from o in listPin where (o.getName() == "BUSY" && (o.getType() == OutputPinType.ANALOG || o.getType() == OutputPinType.BOTH)) select o;
             var oPAUX2 = from o in listPin where (o.getName() == "AUX2" && (o.getType() == OutputPinType.ANALOG || o.getType() == OutputPinType.BOTH)) select o;
 
             if (oPAUX1.Count() != 1 || oPAUX2.Count() != 1)

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using DownloadLibNet;
 using System.Windows.Forms;
-using BraviNor.Rc663;
 using BraviNor;
 using System.Windows.Controls;
 using System.Collections.Generic;

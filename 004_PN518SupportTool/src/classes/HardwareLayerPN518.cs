@@ -190,7 +190,7 @@ namespace PN518SupportTool.classes
             List<MessageInput> listDisplayInput = new List<MessageInput>();
             listDisplayInput.Add(new MessageInput("Test group selection", new byte[] { group }));
 
-            Pn5180.Instruction instr_code = Pn5180.Instruction.DEBUG_READOUT;
+            Pn5180.Instruction instr_code = Pn5180.Instruction.PHHAL_HW_PN5180_SET_INSTR_CONFIGURE_TESTBUS_DIGITAL;
 
             payLoad[0] = group;
             // Keys must run from 1 to listSignal.Count in both dictionaries, and listPin needs the
@@ -258,7 +258,7 @@ namespace PN518SupportTool.classes
                 AUX2Signal = listAnalogTestSignal[1].getParameter(); ;
             }
 
-            Pn5180.Instruction instr_code = Pn5180.Instruction.ROUTE_ANALOG_TEST_SIGNAL;
+            Pn5180.Instruction instr_code = Pn5180.Instruction.PHHAL_HW_PN5180_SET_INSTR_CONFIGURE_TESTBUS_ANALOG;
             // The payload order is fixed: the BUSY signal first, then the AUX2 signal.
             byte[] payLoad = { pinSignal, AUX2Signal };
 
@@ -271,7 +271,7 @@ namespace PN518SupportTool.classes
                                               new MessageInput("wExpectedResponseLength",new byte[]{ 0 } )});
             status.addMessage(traceMessage);
 
-            DisplayMessage displayAction = new DisplayMessage(KeyMessage.DISPLAY_ANALOGSIGNAL,
+            DisplayMessage displayAction = new DisplayMessage(KeyMessage.DISPLAY_ROUTESIGNAL,
                 null, new List<MessageInput>() { new MessageInput("analog test signal routed to BUSY", new byte[] { pinSignal }),
                                                  new MessageInput("analog test signal routed to AUX2", new byte[] { AUX2Signal }) });
             status.addMessage(displayAction);
@@ -295,7 +295,7 @@ namespace PN518SupportTool.classes
 
             // The trace and display messages are queued before the write. They appear even when
             // the write itself fails.
-            TraceMessage traceMessage = new TraceMessage(KeyMessage.TRACE_WRITE,
+            TraceMessage traceMessage = new TraceMessage(KeyMessage.WRITE_REGISTER,
                 null, new List<MessageInput>()
                     { new MessageInput("bAddress",new byte[]{ 0 }),
                       new MessageInput("dwValue", PN518GUI_Tools.convertToArrayMSB(0x00000100))});
@@ -345,7 +345,7 @@ namespace PN518SupportTool.classes
                     new List<MessageInput>() { new MessageInput("Address", new byte[] { register.getAddress() }) });
                 status.addMessage(traceMessage);
 
-                displayMessage = new DisplayMessage(KeyMessage.DISPLAY_READ_REGISTER,
+                displayMessage = new DisplayMessage(KeyMessage.DISPLAY_READREGISTER,
                     new List<MessageOutput>() { new MessageOutput(OutputType.REGISTER_CONTENT, content) },
                     new List<MessageInput>() { new MessageInput("Address", new byte[] { register.getAddress() }) });
                 status.addMessage(displayMessage);
@@ -361,7 +361,7 @@ namespace PN518SupportTool.classes
             {
                 status.setInformation("Reading out an RF configuration register");
 
-                displayMessage = new DisplayMessage(KeyMessage.DISPLAY_READRF,
+                displayMessage = new DisplayMessage(KeyMessage.DISPLAY_READE2,
                     new List<MessageOutput>() { new MessageOutput(OutputType.REGISTER_CONTENT, (byte[])null) },
                     new List<MessageInput>() { new MessageInput("ProtocolSetting", new byte[] { protocol.getIndex() }),
                                                new MessageInput("RegisterAddress", new byte[]{register.getAddress()})} );
@@ -449,12 +449,12 @@ namespace PN518SupportTool.classes
                     status.setInformation("Writing logical register");
                     PN518GUI_Tools.CheckSuccess(halPN5180.WriteRegister(register.getAddress(), value), ref status);
 
-                    traceMessage = new TraceMessage(KeyMessage.TRACE_WRITE,
+                    traceMessage = new TraceMessage(KeyMessage.WRITE_REGISTER,
                         null, new List<MessageInput>() { new MessageInput("Register", new byte[] { register.getAddress() }),
                                                          new MessageInput("Value", PN518GUI_Tools.convertToArrayMSB(value)) });
                     status.addMessage(traceMessage);
 
-                    displayWrite = new DisplayMessage(KeyMessage.DISPLAY_WRITE,
+                    displayWrite = new DisplayMessage(KeyMessage.DISPLAY_WRITEREGISTER,
                         null, new List<MessageInput>() { new MessageInput("Register", new byte[] { register.getAddress() }),
                                                          new MessageInput("Value", PN518GUI_Tools.convertToArrayMSB(value)) });
                     status.addMessage(displayWrite);
@@ -468,7 +468,7 @@ namespace PN518SupportTool.classes
                 {
                     status.setInformation("Writing logical register with a mask");
 
-                    displayWrite = new DisplayMessage(KeyMessage.DISPLAY_WRITEMASK,
+                    displayWrite = new DisplayMessage(KeyMessage.DISPLAY_WRITEREGISTERMASK,
                         null, new List<MessageInput>() { new MessageInput("Register", new byte[] { register.getAddress() }),
                                                          new MessageInput("Value", PN518GUI_Tools.convertToArrayMSB(value)),
                                                          new MessageInput("Mask", PN518GUI_Tools.convertToArrayMSB(mask))});
@@ -490,7 +490,7 @@ namespace PN518SupportTool.classes
                     // 0x00001200 and current 0xAABBCCDD give 0xAABB12DD.
                     registerValue = (mask & value) | ((~mask) & response); // Update the relevant bits (based on the mask) with (updated) register.getValue(protocol).
 
-                    traceMessage = new TraceMessage(KeyMessage.TRACE_WRITE,
+                    traceMessage = new TraceMessage(KeyMessage.WRITE_REGISTER,
                         null, new List<MessageInput>() { new MessageInput("Register", new byte[] { register.getAddress() }),
                                                          new MessageInput("Value", PN518GUI_Tools.convertToArrayMSB(registerValue)) });
                     status.addMessage(traceMessage);
@@ -526,7 +526,7 @@ namespace PN518SupportTool.classes
                                                          new MessageInput("RfConfigurationSize", new byte[]{6})});
                     status.addMessage(traceMessage);
 
-                    displayWriteConfig = new DisplayMessage(KeyMessage.DISPLAY_WRITEREADCONFIG,
+                    displayWriteConfig = new DisplayMessage(KeyMessage.DISPLAY_WRITEE2,
                         null, new List<MessageInput>() { new MessageInput("Register", new byte[] { register.getAddress() }),
                                                          new MessageInput("ProtocolIndex", new byte[] { protocol.getIndex() }),
                                                          new MessageInput("Value",PN518GUI_Tools.convertToArrayMSB(value))});
@@ -547,7 +547,7 @@ namespace PN518SupportTool.classes
                 {
                     status.setInformation("Writing RF configuration register to E2PROM with a mask");
 
-                    displayWriteConfig = new DisplayMessage(KeyMessage.DISPLAY_WRITEREADCONFIGMASK,
+                    displayWriteConfig = new DisplayMessage(KeyMessage.DISPLAY_WRITEE2MASK,
                         null, new List<MessageInput>() { new MessageInput("Register", new byte[] { register.getAddress() }),
                                                          new MessageInput("ProtocolIndex", new byte[] { protocol.getIndex() }),
                                                          new MessageInput("Value",PN518GUI_Tools.convertToArrayMSB(value)),
@@ -670,7 +670,7 @@ namespace PN518SupportTool.classes
             // decides the result.
             PN518GUI_Tools.CheckSuccess(halPN5180.Lpcd(), ref status);
 
-            DisplayMessage displayMsg = new DisplayMessage(KeyMessage.DISPLAY_CONFIGLPCD,
+            DisplayMessage displayMsg = new DisplayMessage(KeyMessage.DISPLAY_PERFORMLPCD,
                 null, new List<MessageInput>() { msgin_mode, msgin_time });
             status.addMessage(displayMsg);
 
@@ -1079,7 +1079,7 @@ namespace PN518SupportTool.classes
                 msgin_Address = new MessageInput("Address", new byte[] { Reg.getAddress() });
                 msgout_value = new MessageOutput(OutputType.REGISTER_CONTENT, content);
 
-                traceMessage = new TraceMessage(KeyMessage.READ_AGC_VALUE,
+                traceMessage = new TraceMessage(KeyMessage.DISPLAY_AGC_VALUE,
                     new List<MessageOutput>() { msgout_value }, new List<MessageInput>() { msgin_Address});
                 status.addMessage(traceMessage);
 
@@ -1108,7 +1108,7 @@ namespace PN518SupportTool.classes
                         // content holds the register bytes from this iteration's read, so the
                         // stored value is the last one polled.
                         msgout_value = new MessageOutput(OutputType.REGISTER_CONTENT, content);
-                        traceMessage = new TraceMessage(KeyMessage.STORE_AGC_VALUE,
+                        traceMessage = new TraceMessage(KeyMessage.AGC_VALUE,
                             new List<MessageOutput>() { msgout_value }, new List<MessageInput>() { msgin_Address });
                         storestatus.addMessage(traceMessage);
 

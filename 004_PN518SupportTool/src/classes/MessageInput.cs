@@ -1,5 +1,4 @@
 using System;
-using BraviNor.Rc663;
 using System.Windows.Controls;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-using ARMBoardNet;
+using ARMBoard;
 using System;
 using System.Collections.Generic;
 using System.Linq;

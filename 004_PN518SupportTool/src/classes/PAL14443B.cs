@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Diagnostics;
 using BraviNor;
-using BraviNor.palI14443p3b;
+using BraviNor.Iso14443p3bLayer;
 using BraviNor.Hal;
-using SupportToolControlLibrary.messages.nxprdlib;
-using SupportToolControlLibrary.inputs.nxprdlib.testprotocol.pi14443;
 
 namespace PN518SupportTool.classes
 {
@@ -17,7 +15,7 @@ namespace PN518SupportTool.classes
     class PAL14443B
     {
         public event PollResultHandler PollResult;
-        private BraviNor.palI14443p3b.Sw pal3b;
+        private BraviNor.Iso14443p3bLayer.Sw pal3b;
         private BraviNor.Hal.Pn5180 halPN5180;
         private bool endUser = false;
         private object lockObject = new object();
@@ -25,7 +23,7 @@ namespace PN518SupportTool.classes
 
         public PAL14443B()
         {
-            pal3b = new BraviNor.palI14443p3b.Sw();
+            pal3b = new BraviNor.Iso14443p3bLayer.Sw();
         }
         
         
@@ -162,7 +160,7 @@ namespace PN518SupportTool.classes
                     input2 = new MessageInput("Afi", new byte[] { (byte)0 });
                     input3 = new MessageInput("ExtAtqB", new byte[] { (byte)0 });
                     outputpupi = new MessageOutput("atqB", atqB);
-                    tracemessage = new TraceMessage(KeyMessage.ENDLESSREQB, new List<MessageOutput> { outputpupi }, new List<MessageInput> { input1, input2, input3 });
+                    tracemessage = new TraceMessage(KeyMessage.REQBENDLESS, new List<MessageOutput> { outputpupi }, new List<MessageInput> { input1, input2, input3 });
                     status.addMessage(tracemessage);
                     //--->Information Message
                     if (!statuscode.Equals(BraviNor.Error_Gen.NXPRDLIB_OK))

@@ -1,5 +1,8 @@
 using BraviNor;
 using System;
+using palMifare = BraviNor.palMifare;
+using palI14443p4 = BraviNor.palI14443p4;
+using Hal = BraviNor.Hal;
 
 namespace PN518SupportTool.classes
 {

@@ -5,7 +5,7 @@ using System.Diagnostics.Contracts;
 using BraviNor;
 using PN518SupportTool.classes;
 using System.Threading;
-using BraviNor.palSli15693;
+using BraviNor.PalIso15693;
 
 namespace PN518SupportTool.classes
 { 
@@ -111,8 +111,8 @@ namespace PN518SupportTool.classes
             else
             {
                 returnSt.setInformation("Send endless Inventory 15693");
-                outputUid = new MessageOutput(OutputType.DISPLAY_ENDLESS_UID, new byte[] { 0x00 });
-                outputInventory = new MessageOutput(OutputType.DISPLAY_ENDLESS_INVENTORY, new byte[] { 0x00 });
+                outputUid = new MessageOutput(OutputType.NUMBER_INVENTORY, new byte[] { 0x00 });
+                outputInventory = new MessageOutput(OutputType.NUMBER_INVENTORYFAIL, new byte[] { 0x00 });
                 displaySt = new DisplayMessage(KeyMessage.DISPLAY_INVENTORYENDLESS, new List<MessageOutput> { outputUid, outputInventory }, null);
                 returnSt.addMessage(displaySt);
             }

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using BraviNor;
 using System.Windows;
-using ARMBoardNet;
-using BraviNor.Driver.Pn5180;
-using BraviNor.Hal.Pn5180;
+using ARMBoard;
 using System.ComponentModel;
 
 namespace PN518SupportTool.classes
@@ -402,7 +400,7 @@ namespace PN518SupportTool.classes
 
             string xmlFilePath;
             string whole_path = Path.GetFullPath(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            string consecutive_path = @"\ConfigurationXML\registersPN518.xml";
+            string consecutive_path = Path.DirectorySeparatorChar + Path.Combine("ConfigurationXML", "registersPN518.xml");
             // The file is looked up two directories above the executable's own file, under
             // ConfigurationXML. The same rule is used for the other XML files and for the example
             // binary.
@@ -452,7 +450,7 @@ namespace PN518SupportTool.classes
 
             string xmlFilePath;
             string whole_path = Path.GetFullPath(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            string consecutive_path = @"\ConfigurationXML\E2PromPN518mapping.xml";
+            string consecutive_path = Path.DirectorySeparatorChar + Path.Combine("ConfigurationXML", "E2PromPN518mapping.xml");
             xmlFilePath = Directory.GetParent(Directory.GetParent(whole_path).FullName).FullName + consecutive_path;
 
             try
@@ -498,7 +496,7 @@ namespace PN518SupportTool.classes
 
             string xmlFilePath;
             string whole_path = Path.GetFullPath(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            string consecutive_path = @"\ConfigurationXML\testSignalsPN518.xml";
+            string consecutive_path = Path.DirectorySeparatorChar + Path.Combine("ConfigurationXML", "testSignalsPN518.xml");
             xmlFilePath = Directory.GetParent(Directory.GetParent(whole_path).FullName).FullName + consecutive_path;
 
             try
@@ -1290,7 +1288,7 @@ namespace PN518SupportTool.classes
                     MI = new MessageInput("bE2PromAddress", PN518GUI_Tools.convertToArrayMSB((uint)(byte)(bcount + bOffset)));
                     MI2 = new MessageInput("bDataLength", new byte[] { bLength });
                     MO = new MessageOutput("pDataRead", readBytes);
-                    t = new TraceMessage(KeyMessage.EEPROM_READ, new List<MessageOutput> { MO }, new List<MessageInput> { MI, MI2 });
+                    t = new TraceMessage(KeyMessage.DISPLAY_READLPCD, new List<MessageOutput> { MO }, new List<MessageInput> { MI, MI2 });
                     status.addMessage(t);
                     break;
                 case LogEventType.COMMAND_STATUS_ERROR:
@@ -1395,7 +1393,7 @@ namespace PN518SupportTool.classes
                     break;
             }
             MessageInput MI = new MessageInput("CardType", new byte[] { cardtype });
-            trace = new TraceMessage(KeyMessage.EEPROM_WRITE, null, new List<MessageInput> { MI });
+            trace = new TraceMessage(KeyMessage.LOAD_PROTOCOL, null, new List<MessageInput> { MI });
             // The trace is built before the check but attached only on success. On failure, the
             // load-protocol error text is appended to the information.
             if (!status.getType().Equals(LogEventType.COMMAND_STATUS_SUCCESS))
@@ -1540,7 +1538,7 @@ namespace PN518SupportTool.classes
             status = PN518.RFField(RFfieldState.OFF);
             listStatusMessage.Add(status);
 
-            status = PN518.DPC_EnableDisable(true, bcount, false);
+            status = PN518.DPC_EnableDisable(false, bcount, false);
             listStatusMessage.Add(status);
 
             status = PN518.softReset();
@@ -1678,7 +1676,7 @@ namespace PN518SupportTool.classes
             byte state_current = (byte)getState();
 
             string whole_path = Path.GetFullPath(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            string consecutive_path = @"\Examples\EMVCo_Polling.bin";
+            string consecutive_path = Path.DirectorySeparatorChar + Path.Combine("Examples", "EMVCo_Polling.bin");
             final_path = Directory.GetParent(Directory.GetParent(whole_path).FullName).FullName + consecutive_path;
             status = SecFWUpdater.DownloadFirmware("", final_path, state_current);
             listStatusMessage.Add(status);

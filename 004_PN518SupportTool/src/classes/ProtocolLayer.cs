@@ -1,6 +1,6 @@
 using BraviNor;
 using BraviNor.Hal;
-using BraviNor.alI15693;
+using BraviNor.Iso15693;
 
 namespace PN518SupportTool.classes
 {

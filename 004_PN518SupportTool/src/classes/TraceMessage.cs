@@ -14,6 +14,10 @@ namespace PN518SupportTool.classes
 
        
 
+        public TraceMessage(KeyMessage key) : this(key, null, null)
+        {
+        }
+
         /// <summary>
         /// The lists are copied, so changes the caller makes afterwards do not alter the message,
         /// and null is stored as an empty list.
