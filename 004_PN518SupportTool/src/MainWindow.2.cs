@@ -1,10 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
-using NxpRdLib;
-using DataFormatConverter;
-using PN5180EMVLibNet;
-using NxpSamAV2Api;
 using SupportToolControlLibrary;
 
 namespace PN518SupportTool

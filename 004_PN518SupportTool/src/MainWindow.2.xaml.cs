@@ -41,6 +41,7 @@ namespace PN518SupportTool
             Version v = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
 
             InitializeComponent(); // Init the XAML part.
+            buildView();            // Place the controls in the window (the view MainWindow.xaml would hold)
             // Must run after InitializeComponent, because it references the named XAML controls,
             // which are null until then.
             initializationUI();     // Some additionnal initialization
@@ -580,6 +581,9 @@ namespace PN518SupportTool
             {
                 // The register and signal combo boxes are filled only after a successful init,
                 // because their contents come from the initialized tool.
+                // A detection after a firmware upgrade or an EMVCo load finds them still filled.
+                clearRegisterComboBox();
+                clearSignalGroupBox();
                 fillRegisterComboBox();
                 fillSignalGroupComboBox();
                 displayStatus(supporttool.GetLPCD_Config(), false);
@@ -592,6 +596,75 @@ namespace PN518SupportTool
                 bt_start.Content = (string)FindResource("bt_stop_n");
                 bt_start.ToolTip = (string)FindResource("bt_stop_t");
             }
+        }
+
+        /// <summary>
+        /// Connects or disconnects. Not connected (after the stop, a firmware upgrade or an EMVCo
+        /// load, or with the EMVCo example application on the board), it runs the board detection
+        /// again and stays hidden until the detection's completion shows it with the stop caption.
+        /// Connected, it closes the port, clears what the connection filled in and takes the start
+        /// caption.
+        /// </summary>
+        private void bt_start_Click(object sender, RoutedEventArgs e)
+        {
+            SystemState state = supporttool.getState();
+            if (state == SystemState.NOT_CONNECTED || state == SystemState.EXAMPLE_APPLICATION)
+            {
+                if (state == SystemState.EXAMPLE_APPLICATION)
+                {
+                    // The example application keeps its own link to the board: it is closed, so
+                    // the detection can open the board, and the next run of the application opens
+                    // it again.
+                    displayStatus(supporttool.CloseConnect(), true);
+                    supporttool.SetSecFirmwareStatus(false);
+                    supporttool.setState(SystemState.NOT_CONNECTED);
+                }
+                // A failed EMVCo load or start has already restarted the detection.
+                if (!_bw_DetectBoard.IsBusy)
+                {
+                    bt_start.Visibility = Visibility.Hidden;
+                    clearStatusBar();
+                    displayStatusBar("Board not connected");
+                    _bw_DetectBoard.RunWorkerAsync();
+                }
+            }
+            else
+            {
+                displayStatus(supporttool.closePort(), true);
+                displayState(supporttool.getState());
+                clearRegisterComboBox();
+                clearStartAddressComboBox();
+                clearSignalGroupBox();
+                clear_LPCDData();
+                displayStatusBar("Board not connected");
+                bt_start.Content = (string)FindResource("bt_start_n");
+                bt_start.ToolTip = (string)FindResource("bt_start_t");
+            }
+        }
+
+        /// <summary>
+        /// No help file ships with the tool: the button names the tool and its version, as the
+        /// title does.
+        /// </summary>
+        private void bt_help_Click(object sender, RoutedEventArgs e)
+        {
+            MessageBox.Show(this.Title, "Help", MessageBoxButton.OK, MessageBoxImage.Information);
+        }
+
+        /// <summary>
+        /// Ends the loops that the workers may still run (requests, inventories, LPCD, AGC loading
+        /// and calibration), then closes the example application's link and the port.
+        /// </summary>
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            supporttool.setEnduserA(true);
+            supporttool.setEnduserB(true);
+            supporttool.setEnduser15693(true);
+            supporttool.setEnduserLPCD(true);
+            supporttool.setStoreAGCVal(true);
+            supporttool.setStopAGCLoading(true);
+            supporttool.CloseConnect();
+            supporttool.closePort();
         }
 
         /// <summary>
@@ -608,5 +681,390 @@ namespace PN518SupportTool
                 item.Key.IsEnabled = item.Value[(int)Convert.ChangeType(state, state.GetTypeCode())];
             }
         }
+
+        #region Type A, type B, FeliCa, ISO 15693
+
+        /// <summary>
+        /// The data rate that the selected item of a baud rate combo box holds in its Tag
+        /// (initializationUI), as the byte the logic layer takes.
+        /// </summary>
+        private byte selectedDataRate(ComboBox comboBox)
+        {
+            return (byte)(RfDataRate)((ComboBoxItem)comboBox.SelectedItem).Tag;
+        }
+
+        // Request A, request B and the ISO 15693 inventory loop work alike. Their radio buttons
+        // choose single or endless requests: only the single one has a Click handler, and its
+        // Unchecked event marks the choice of endless requests, which alone use the interval; the
+        // Unchecked event of the endless one ends a run. The start button, which displayState
+        // keeps disabled, is enabled by that choice. The endless requests run in their worker
+        // until the stop button or the single request button sets the end flag; each request
+        // reaches displayStatus through MessageAdded. The timeout is only used with the field
+        // reset between requests.
+        private void requestMode(TextBox interval, Button start, bool endless)
+        {
+            interval.IsEnabled = endless;
+            start.IsEnabled = true;
+        }
+
+        private void singleRequestDone(StatusMessage status, Button start)
+        {
+            displayStatus(status, true);
+            displayState(supporttool.getState());
+            start.IsEnabled = true;
+        }
+
+        /// <summary>
+        /// The end flag is cleared by the caller. The argument is "reset;...;timeout;interval".
+        /// </summary>
+        private void startEndlessRequests(BackgroundWorker worker, string argument, string text, Button start)
+        {
+            clearStatusBar();
+            startProgressBar(text);
+            worker.RunWorkerAsync(argument);
+            start.IsEnabled = false;
+        }
+
+        private void endlessRequestsDone(StatusMessage status, string text, Button start)
+        {
+            stopProgressBar();
+            displayStatus(status, true);
+            displayStatusBar(text);
+            displayState(supporttool.getState());
+            start.IsEnabled = true;
+        }
+
+        // Each card type has a load protocol button (LoadProtocol, card types 1 to 4) with the
+        // data rate chosen beside it. The requests grouped with it (requests A and B, FeliCa
+        // IDm/PMm, the inventory loop) work with the protocol it loaded; the step-by-step
+        // activations and the single inventory load their protocol themselves.
+        private void bt_loadProtocola_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.LoadProtocol(1, selectedDataRate(cob_baudratea)), true);
+        }
+
+        /// <summary>
+        /// Layer 3 with REQA; the reactivation sends WUPA, which also wakes a halted card.
+        /// displayStatus shows the ATQA, UID and SAK.
+        /// </summary>
+        private void bt_activatelayer3_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.activateLayer3A(true, true), true);
+            displayState(supporttool.getState());
+        }
+
+        private void bt_reactivatelayer3_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.activateLayer3A(true, false), true);
+            displayState(supporttool.getState());
+        }
+
+        private void bt_halt_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.haltA(), true);
+            displayState(supporttool.getState());
+        }
+
+        /// <summary>
+        /// RATS at the data rate chosen beside the button; displayStatus shows the ATS.
+        /// </summary>
+        private void bt_activatelayer4_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.activateLayer4A(selectedDataRate(cob_baudratelayer4a)), true);
+            displayState(supporttool.getState());
+        }
+
+        /// <summary>
+        /// Deselects the layer 4 card; type A and type B share it.
+        /// </summary>
+        private void bt_deselecta_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.deselectCard(), true);
+            displayState(supporttool.getState());
+        }
+
+        /// <summary>
+        /// Sends the hex bytes of the data box to the layer 4 card with the CRC options checked;
+        /// displayStatus shows the card's response.
+        /// </summary>
+        private void bt_senddataa_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.dataExchange(PN518GUI_Tools.translateHexToDec(tb_datasendlayer4a.text), chb_txcrca.IsChecked == true, chb_rxcrca.IsChecked == true), true);
+        }
+
+        /// <summary>
+        /// DESFire GetApplicationIDs; displayStatus lists the AIDs.
+        /// </summary>
+        private void bt_getappids_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.getAppIds(), true);
+        }
+
+        /// <summary>
+        /// One REQA, or endless REQAs in _bwCardA, at the data rate of the loaded protocol.
+        /// </summary>
+        private void bt_activatea_Click(object sender, RoutedEventArgs e)
+        {
+            int interval;
+            uint timeout;
+            int.TryParse(tb_interreqa.Text, out interval);
+            uint.TryParse(tb_timeouta.Text, out timeout);
+            bool reset = chb_reseta.IsChecked == true;
+            byte datarate = selectedDataRate(cob_baudratea);
+            if (rb_endlessreqa.IsChecked != true)
+            {
+                singleRequestDone(supporttool.activateCardA(false, reset, datarate, timeout, interval), bt_activatea);
+            }
+            else
+            {
+                supporttool.setEnduserA(false);
+                startEndlessRequests(_bwCardA, reset + ";" + datarate + ";" + timeout + ";" + interval, "Endless REQA ...", bt_activatea);
+                bt_endlessreqa_stop.IsEnabled = true;
+            }
+        }
+
+        private void doworkCardA(object sender, DoWorkEventArgs e)
+        {
+            string[] args = e.Argument.ToString().Split(';');
+            statusMessageCardA = supporttool.activateCardA(true, Convert.ToBoolean(args[0]), Convert.ToByte(args[1]), Convert.ToUInt32(args[2]), Convert.ToInt32(args[3]));
+        }
+
+        private void _bw_RunWorkerCompletedCardA(object sender, RunWorkerCompletedEventArgs e)
+        {
+            endlessRequestsDone(statusMessageCardA, " Endless REQA stopped", bt_activatea);
+        }
+
+        private void bt_endlessreqa_stop_Click(object sender, RoutedEventArgs e)
+        {
+            supporttool.setEnduserA(true);
+        }
+
+        private void rb_singlereqa_Click(object sender, RoutedEventArgs e)
+        {
+            requestMode(tb_interreqa, bt_activatea, false);
+        }
+
+        private void rb_singlereqa_Unchecked(object sender, RoutedEventArgs e)
+        {
+            requestMode(tb_interreqa, bt_activatea, true);
+        }
+
+        private void rb_endlessreqa_Unchecked(object sender, RoutedEventArgs e)
+        {
+            supporttool.setEnduserA(true);
+        }
+
+        private void chb_reseta_Checked(object sender, RoutedEventArgs e)
+        {
+            tb_timeouta.IsEnabled = true;
+        }
+
+        private void chb_reseta_Unchecked(object sender, RoutedEventArgs e)
+        {
+            tb_timeouta.IsEnabled = false;
+        }
+
+        private void bt_loadProtocolb_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.LoadProtocol(2, selectedDataRate(cob_baudrateb)), true);
+        }
+
+        /// <summary>
+        /// REQB and ATTRIB of one card, then the layer 4 set-up; displayStatus shows its PUPI.
+        /// </summary>
+        private void bt_activateb_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.Activate_ISO14443B(), true);
+            displayState(supporttool.getState());
+        }
+
+        private void bt_deselectb_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.deselectCard(), true);
+            displayState(supporttool.getState());
+        }
+
+        private void bt_senddatab_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.dataExchange(PN518GUI_Tools.translateHexToDec(tb_datasendlayer4b.text), chb_txcrcb.IsChecked == true, chb_rxcrcb.IsChecked == true), true);
+        }
+
+        /// <summary>
+        /// One REQB, or endless REQBs in _bwCardB, at the data rate of the loaded protocol.
+        /// </summary>
+        private void bt_Start_single_endless_b_Click(object sender, RoutedEventArgs e)
+        {
+            int interval;
+            uint timeout;
+            int.TryParse(tb_interreqb.Text, out interval);
+            uint.TryParse(tb_timeoutb.Text, out timeout);
+            bool reset = chb_resetb.IsChecked == true;
+            byte datarate = selectedDataRate(cob_baudrateb);
+            if (rb_endlessreqb.IsChecked != true)
+            {
+                singleRequestDone(supporttool.activateCardB(false, reset, datarate, timeout, interval, false), bt_Start_single_endless_b);
+            }
+            else
+            {
+                supporttool.setEnduserB(false);
+                startEndlessRequests(_bwCardB, reset + ";" + datarate + ";" + timeout + ";" + interval, "Endless REQB ...", bt_Start_single_endless_b);
+                bt_Stop_single_endless_b.IsEnabled = true;
+            }
+        }
+
+        private void doworkCardB(object sender, DoWorkEventArgs e)
+        {
+            string[] args = e.Argument.ToString().Split(';');
+            statusMessageCardB = supporttool.activateCardB(true, Convert.ToBoolean(args[0]), Convert.ToByte(args[1]), Convert.ToUInt32(args[2]), Convert.ToInt32(args[3]), false);
+        }
+
+        private void _bw_RunWorkerCompletedCardB(object sender, RunWorkerCompletedEventArgs e)
+        {
+            endlessRequestsDone(statusMessageCardB, " Endless REQB stopped", bt_Start_single_endless_b);
+        }
+
+        private void bt_Stop_single_endless_b_Click(object sender, RoutedEventArgs e)
+        {
+            supporttool.setEnduserB(true);
+        }
+
+        private void rb_singlereqb_Click(object sender, RoutedEventArgs e)
+        {
+            requestMode(tb_interreqb, bt_Start_single_endless_b, false);
+        }
+
+        private void rb_singlereqb_Unchecked(object sender, RoutedEventArgs e)
+        {
+            requestMode(tb_interreqb, bt_Start_single_endless_b, true);
+        }
+
+        private void rb_endlessreqb_Unchecked(object sender, RoutedEventArgs e)
+        {
+            supporttool.setEnduserB(true);
+        }
+
+        private void chb_resetb_Checked(object sender, RoutedEventArgs e)
+        {
+            tb_timeoutb.IsEnabled = true;
+        }
+
+        private void chb_resetb_Unchecked(object sender, RoutedEventArgs e)
+        {
+            tb_timeoutb.IsEnabled = false;
+        }
+
+        private void bt_loadProtocolfelica_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.LoadProtocol(3, selectedDataRate(cob_baudratef)), true);
+        }
+
+        /// <summary>
+        /// FeliCa polling (ReqC) at the chosen data rate; displayStatus shows the IDm and PMm.
+        /// </summary>
+        private void bt_getidmpmm_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.getIDmPMm(selectedDataRate(cob_baudratef), false), true);
+            displayState(supporttool.getState());
+        }
+
+        /// <summary>
+        /// ISO 15693 has one protocol: LoadProtocol takes no data rate for it.
+        /// </summary>
+        private void bt_loadProtocol15693_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.LoadProtocol(4, 0), true);
+        }
+
+        /// <summary>
+        /// One inventory in the number of time slots chosen (the Tag holds 1 or 16); displayStatus
+        /// shows the UID, and the tag can then be read and sent data.
+        /// </summary>
+        private void bt_Inventory15693_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.ISO15693_GetInventory(true, (byte)((ComboBoxItem)cob_timeslots15693.SelectedItem).Tag), true);
+            displayState(supporttool.getState());
+        }
+
+        private void bt_senddataIso15693_Click(object sender, RoutedEventArgs e)
+        {
+            displayStatus(supporttool.dataExchange_15693(PN518GUI_Tools.translateHexToDec(tb_15693Exchg.text), chb_txcrc15693.IsChecked == true, chb_rxcrc15693.IsChecked == true), true);
+        }
+
+        /// <summary>
+        /// Reads the block whose number (0 to 255) the box holds; displayStatus shows its data.
+        /// </summary>
+        private void bt_ReadBlockIso15693_Click(object sender, RoutedEventArgs e)
+        {
+            byte block;
+            if (byte.TryParse(tb_BlockNum15693.Text, out block))
+                displayStatus(supporttool.ReadSLIBlock(block), true);
+            else MessageBox.Show("Block number out of range. Please enter a number from 0 to 255.");
+        }
+
+        /// <summary>
+        /// One inventory read, or endless ones in _bwCard15693, fast or plain as chosen, with the
+        /// loaded protocol.
+        /// </summary>
+        private void bt_SendInventory15693_Click(object sender, RoutedEventArgs e)
+        {
+            int interval;
+            uint timeout;
+            int.TryParse(tb_interInventory.Text, out interval);
+            uint.TryParse(tb_timeout15693.Text, out timeout);
+            bool reset = ch_resetIso15693.IsChecked == true;
+            bool fast = rb_fastInventory15693.IsChecked == true;
+            if (rb_endlessInventory15693.IsChecked != true)
+            {
+                singleRequestDone(supporttool.InventoryRead_15693(false, reset, fast, timeout, interval, false), bt_SendInventory15693);
+            }
+            else
+            {
+                supporttool.setEnduser15693(false);
+                startEndlessRequests(_bwCard15693, reset + ";" + fast + ";" + timeout + ";" + interval, "Endless inventory ...", bt_SendInventory15693);
+            }
+        }
+
+        private void doworkCard15693(object sender, DoWorkEventArgs e)
+        {
+            string[] args = e.Argument.ToString().Split(';');
+            statusMessageCard15693 = supporttool.InventoryRead_15693(true, Convert.ToBoolean(args[0]), Convert.ToBoolean(args[1]), Convert.ToUInt32(args[2]), Convert.ToInt32(args[3]), false);
+        }
+
+        private void _bw_RunWorkerCompletedCard15693(object sender, RunWorkerCompletedEventArgs e)
+        {
+            endlessRequestsDone(statusMessageCard15693, " Endless inventory stopped", bt_SendInventory15693);
+        }
+
+        private void bt_StopInventory15693_Click(object sender, RoutedEventArgs e)
+        {
+            supporttool.setEnduser15693(true);
+        }
+
+        private void rb_singleinventory15693_Click(object sender, RoutedEventArgs e)
+        {
+            requestMode(tb_interInventory, bt_SendInventory15693, false);
+        }
+
+        private void rb_singleinventory15693_Unchecked(object sender, RoutedEventArgs e)
+        {
+            requestMode(tb_interInventory, bt_SendInventory15693, true);
+        }
+
+        private void rb_endlessInventory15693_Unchecked(object sender, RoutedEventArgs e)
+        {
+            supporttool.setEnduser15693(true);
+        }
+
+        private void ch_resetIso15693_Checked(object sender, RoutedEventArgs e)
+        {
+            tb_timeout15693.IsEnabled = true;
+        }
+
+        private void ch_resetIso15693_Unchecked(object sender, RoutedEventArgs e)
+        {
+            tb_timeout15693.IsEnabled = false;
+        }
+
+        #endregion
     }
 }

@@ -5,13 +5,9 @@ using System.Windows.Media;
 using Microsoft.Win32;
 using System.Timers;
 using PN518SupportTool.classes;
-using NxpRdLib;
-using DownloadLib;
-using ARMBoardIf;
+using DownloadLibNet;
 using System.Windows.Threading;
 using System.Xml.Xsl;
-using PN518SupportTool.Configs;
-using ExceptionHandler;
 using SupportToolControlLibrary.MVM.MessageDefinitions;
 using SupportToolControlLibrary.MVM.MessageDefinitions.General;
 
@@ -1228,6 +1224,35 @@ namespace PN518SupportTool
             {
                 logger_monitor.highLightLastEntry();
             }
+        }
+
+        /// <summary>
+        /// Appends the text to the status line; displayStatus builds the line of a command from
+        /// several calls, and clearStatusBar starts a new one.
+        /// </summary>
+        private void displayStatusBar(string text)
+        {
+            tb_status.text = tb_status.text + text;
+        }
+
+        private void clearStatusBar()
+        {
+            tb_status.text = "";
+        }
+
+        /// <summary>
+        /// Shows the turning progress bar while a worker runs. Its callers write their own status
+        /// line, so the text of the running job goes into the bar's tooltip.
+        /// </summary>
+        private void startProgressBar(string text)
+        {
+            progressBar.ToolTip = text;
+            progressBar.Visibility = Visibility.Visible;
+        }
+
+        private void stopProgressBar()
+        {
+            progressBar.Visibility = Visibility.Hidden;
         }
     }
 }

@@ -2,9 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using SupportToolControlLibrary.classes;
 using PN518SupportTool.classes;
-using SupportToolControlLibrary.Properties;
 using System.Security.Cryptography;
 
 #pragma warning disable 87, 1591

@@ -4,9 +4,6 @@ using System.Linq;
 using System.Drawing;
 using BraviNor;
 using BraviNor.Hal;
-using BraviNor.Types;
-using BraviNor.IO;
-using BraviNor.ExceptionLibrary;
 using System.Windows;
 using PN518SupportTool.classes;
 
@@ -170,6 +167,51 @@ namespace PN518SupportTool
         {
             cob_registername.Items.Clear();
         }
+        private void cob_registername_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            System.Windows.Controls.ComboBoxItem item = (System.Windows.Controls.ComboBoxItem)cob_registername.SelectedItem;
+            // After clearRegisterComboBox nothing is selected and the display is left as it is.
+            if (item != null)
+            {
+                classes.Register reg = (classes.Register)item.Tag;
+                displayRegister(reg);
+                fillStartAddressComboBox(reg);
+            }
+        }
+        /// <summary>
+        /// The protocol a register operation works on: null for RAM, which reads or writes the
+        /// register itself; for EEPROM, the protocol picked in cob_startaddress, whose RF
+        /// configuration holds the register. Returns false, after telling the user, when EEPROM is
+        /// chosen without a protocol.
+        /// </summary>
+        private bool getOperationProtocol(out classes.Protocol protocol)
+        {
+            protocol = null;
+            if (rb_operationeeprom.IsChecked != true) return true;
+            System.Windows.Controls.ComboBoxItem item = (System.Windows.Controls.ComboBoxItem)cob_startaddress.SelectedItem;
+            if (item == null)
+            {
+                MessageBox.Show("Missing parameters: select the protocol whose RF configuration holds the register", "Action impossible to perform due to a missing parameter(s)", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return false;
+            }
+            protocol = (classes.Protocol)item.Tag;
+            return true;
+        }
+        private void bt_readregister_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            classes.Protocol protocol;
+            // displayStatus shows the value read in the bit boxes and the hex box.
+            if (getOperationProtocol(out protocol))
+                displayStatus(supporttool.readRegister((classes.Register)((System.Windows.Controls.ComboBoxItem)cob_registername.SelectedItem).Tag, protocol), true);
+        }
+        private void bt_writeregister_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            classes.Protocol protocol;
+            // Writes the value the bit boxes show; only the bits whose mask box is checked change
+            // (all of them with "write all").
+            if (getOperationProtocol(out protocol))
+                displayStatus(supporttool.writeRegister((classes.Register)((System.Windows.Controls.ComboBoxItem)cob_registername.SelectedItem).Tag, protocol, getValueBinaryRepresentation(), getMask()), true);
+        }
         private uint getMask()
         {
             uint mask = 0;
@@ -294,6 +336,21 @@ namespace PN518SupportTool
         {
             String fileName = ((Microsoft.Win32.SaveFileDialog)sender).FileName;
             displayStatus(supporttool.saveEEPROMDump(fileName), true);
+        }
+        private void bt_savelog_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            // The log is written only in the FileOk handler, so cancelling the dialog saves nothing.
+            Microsoft.Win32.SaveFileDialog saveLogFileDialog = new Microsoft.Win32.SaveFileDialog();
+            saveLogFileDialog.FileOk += new System.ComponentModel.CancelEventHandler(saveLogFileDialog_FileOk);
+            saveLogFileDialog.Filter = "Text File|*.txt";
+            saveLogFileDialog.DefaultExt = ".txt";
+            saveLogFileDialog.Title = "Save the log of the session";
+            saveLogFileDialog.ShowDialog();
+        }
+        private void saveLogFileDialog_FileOk(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            String fileName = ((Microsoft.Win32.SaveFileDialog)sender).FileName;
+            displayStatus(supporttool.saveLogInformation(fileName), true);
         }
         private void toggleBit(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {

@@ -8,13 +8,9 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Data;
 
-using NxpRdLibDemo;
 using PN518SupportTool;
 using PN518SupportTool.classes;
-using NxpRdLib;
 using SupportToolControlLibrary;
-using PN518SupportTool.ARM_Board;
-using PN518SupportTool.classes.Members;
 
 namespace PN518SupportTool
 {
@@ -64,6 +60,9 @@ namespace PN518SupportTool
         static BackgroundWorker _bwSFWU = null;
         StatusMessage statusMessageEMVCoLoopbackApp = new StatusMessage();
         static BackgroundWorker _bwEMVCoLoopbackApp = null;
+        // Out of the build: an older copy of the constructor, MainWindow_Closing and their worker
+        // set, which name members nothing holds; the window is built from MainWindow.2.xaml.cs.
+#if OLDER_COPY
         #region constructor
 
         void DPC_Cal_DataGrid_LoadingRow(object sender, DataGridRowEventArgs e)
@@ -628,5 +627,6 @@ namespace PN518SupportTool
         void PorgressChanged_EMVCoLoopbackApp(object sender, ProgressChangedEventArgs e) { }
         void RunWorkerCompleted_EMVCoLoopbackApp(object sender, RunWorkerCompletedEventArgs e) { }
         #endregion
+#endif
     }
 }
