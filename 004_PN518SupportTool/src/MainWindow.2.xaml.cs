@@ -618,6 +618,7 @@ namespace PN518SupportTool
                     displayStatus(supporttool.CloseConnect(), true);
                     supporttool.SetSecFirmwareStatus(false);
                     supporttool.setState(SystemState.NOT_CONNECTED);
+                    Appstarted = false;
                 }
                 // A failed EMVCo load or start has already restarted the detection.
                 if (!_bw_DetectBoard.IsBusy)

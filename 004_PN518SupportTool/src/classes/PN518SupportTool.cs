@@ -1538,7 +1538,7 @@ namespace PN518SupportTool.classes
             status = PN518.RFField(RFfieldState.OFF);
             listStatusMessage.Add(status);
 
-            status = PN518.DPC_EnableDisable(false, bcount, false);
+            status = PN518.DPC_EnableDisable(true, bcount, false);
             listStatusMessage.Add(status);
 
             status = PN518.softReset();
