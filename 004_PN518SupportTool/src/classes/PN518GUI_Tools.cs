@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text;
 using BraviNor;
 
 namespace PN518SupportTool.classes
@@ -64,12 +63,7 @@ namespace PN518SupportTool.classes
         /// </summary>
         public static string translateDecToHex(byte[] value)
         {
-            if (value == null)
-                return "";
-            StringBuilder text = new StringBuilder();
-            foreach (byte b in value)
-                text.Append(b.ToString("X2"));
-            return text.ToString();
+            return value == null ? "" : Convert.ToHexString(value);
         }
 
         /// <summary>
