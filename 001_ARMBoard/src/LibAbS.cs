@@ -482,7 +482,7 @@ namespace ARMBoard
 				{
 					MXBufLenTmp = 0;
 					// With no request, slot 0 is set to zero so the native side gets a null data
-					// pointer. Later calls then see this value in MXBuf[0].
+					// pointer. Slot 0 is set back to the shared block after the call.
 					MXBuf[0] = (IntPtr)0;
 				}
 				Marshal.WriteInt16(MXBufLen, (short)MXBufLenTmp);
@@ -502,6 +502,7 @@ namespace ARMBoard
 					resBuf = new byte[i];
 					Marshal.Copy(MXBuf[0], resBuf, 0, i);
 				}
+				MXBuf[0] = MXBufAux;
 			}
 
 			return ret;
@@ -1043,9 +1044,12 @@ namespace ARMBoard
 
 				maxLength = Marshal.ReadByte(infoBufLenAux);
 				byte[] infoBufAux = new byte[maxLength];
-				// The data is copied from the pointer the native side set in infoBufPtr[0]. This
-				// happens even when ret is not AB_OK.
-				Marshal.Copy(infoBufPtr[0], infoBufAux, 0, maxLength);
+				// The data is copied from the pointer the native side set in infoBufPtr[0], when
+				// that pointer is set. This happens even when ret is not AB_OK.
+				if (infoBufPtr[0] != IntPtr.Zero)
+				{
+					Marshal.Copy(infoBufPtr[0], infoBufAux, 0, maxLength);
+				}
 
 				infoBuf = infoBufAux;
 
