@@ -147,7 +147,7 @@ namespace DownloadLibNet
             Marshal.WriteInt32(rx_buf_len, (Int32)n_rxBufLen);
             Marshal.Copy(txBuf, 0, tx_buf, (Int32)n_txBufLen);
 
-            object[] parms = { lib_handle[0], tx_buf, txBufLen, rx_buf, rx_buf_len };
+            object[] parms = { lib_handle[0], tx_buf, n_txBufLen, rx_buf, rx_buf_len };
             CallDl(e_method.Loopback, parms);
 
             // The copy-out uses the caller's clamped capacity, not the reported length. rxBufLen
@@ -924,7 +924,7 @@ namespace DownloadLibNet
 /*e_method.Write*/                                      new[] { typeof(IntPtr), typeof(UInt32), typeof(IntPtr), typeof(UInt16) },
 /*e_method.IntegrityCheck*/                             new[] { typeof(IntPtr), typeof(IntPtr) },
 /*e_method.IntegrityCheckOffset*/                       new[] { typeof(IntPtr), typeof(IntPtr), typeof(UInt16), typeof(UInt16) },
-/*e_method.IntegrityRepair*/                            new[] { typeof(IntPtr), typeof(IntPtr) },
+/*e_method.IntegrityRepair*/                            new[] { typeof(IntPtr), typeof(byte) },
 /*e_method.GetCrc32*/                                   new[] { typeof(IntPtr), typeof(UInt32), typeof(IntPtr) },
 /*e_method.CommitSession*/                              new[] { typeof(IntPtr), typeof(ushort), typeof(IntPtr), typeof(ushort) },
 /*e_method.GetVersion*/                                 new[] { typeof(IntPtr), typeof(IntPtr) },
