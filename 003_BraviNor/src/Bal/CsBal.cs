@@ -295,7 +295,7 @@ namespace BraviNor.Bal
         /// </returns>
         public int PN640_RTLCmd_Wait_ForAck(string command, out string response, int wait_count)
         {
-            // Only the first space-separated token is polled, e.g. "SET FOO 1" polls "SET" with
+            // The command name after a leading SET or GET is polled, e.g. "SET FOO 1" polls "FOO" with
             // "_POLL" appended.
             string[] tokens = null;
 
@@ -311,7 +311,7 @@ namespace BraviNor.Bal
             else
             {
                 // Now repeatedly poll this command.
-                return (PN640_RTLCmd_POLL(tokens[0], out response, wait_count));
+                return (PN640_RTLCmd_POLL((tokens.Length > 1 && (tokens[0] == "SET" || tokens[0] == "GET")) ? tokens[1] : tokens[0], out response, wait_count));
             }
         }
 
