@@ -1773,13 +1773,15 @@ namespace BraviNor.Hal
                                                                 UInt16 wTxLength);
 
         /// <summary>
-        /// This is an overload that binds the same native entry point as above with a different
-        /// parameter list. The marshalled arguments must match what that entry point expects.
+        /// This overload forwards to the native E2PROM write entry point above, passing its single
+        /// byte as a one-byte array.
         /// </summary>
-        [DllImport("ObsariaRdLib.dll", EntryPoint = "phhalHw_Pn5180_Instr_WriteE2Prom")]
-        private static extern UInt16 phhalHw_Pn5180_Instr_WriteE2Prom(IntPtr pDataParams,
-                                                                      UInt16 wAddress,
-                                                                      byte bData);
+        private static UInt16 phhalHw_Pn5180_Instr_WriteE2Prom(IntPtr pDataParams,
+                                                               UInt16 wAddress,
+                                                               byte bData)
+        {
+            return phhalHw_Pn5180_Instr_WriteE2Prom(pDataParams, (byte)wAddress, new byte[] { bData }, (byte)1);
+        }
 
         [DllImport("ObsariaRdLib.dll", EntryPoint = "phhalHw_Pn518_Cmd_WriteE2Multiple")]
         private static extern UInt16 phhalHw_Pn518_Cmd_WriteE2Multiple(IntPtr pDataParams,
@@ -1788,14 +1790,16 @@ namespace BraviNor.Hal
                                                                        byte bDataLen);
 
         /// <summary>
-        /// This overload also binds the same native E2PROM read entry point, with a 16-bit address
-        /// and count.
+        /// This overload forwards to the native E2PROM read entry point above, narrowing its 16-bit
+        /// address and count to bytes.
         /// </summary>
-        [DllImport("ObsariaRdLib.dll", EntryPoint = "phhalHw_Pn5180_Instr_ReadE2Prom")]
-        private static extern UInt16 phhalHw_Pn5180_Instr_ReadE2Prom(IntPtr pDataParams,
-                                                                     UInt16 wAddress,
-                                                                     UInt16 wNumBytes,
-                                                                     byte[] pData);
+        private static UInt16 phhalHw_Pn5180_Instr_ReadE2Prom(IntPtr pDataParams,
+                                                              UInt16 wAddress,
+                                                              UInt16 wNumBytes,
+                                                              byte[] pData)
+        {
+            return phhalHw_Pn5180_Instr_ReadE2Prom(pDataParams, (byte)wAddress, pData, (byte)wNumBytes);
+        }
 
         [DllImport("ObsariaRdLib.dll", EntryPoint = "phhalHw_Pn518_Cmd_LoadReg")]
         private static extern UInt16 phhalHw_Pn518_Cmd_LoadReg(IntPtr pDataParams,
