@@ -518,7 +518,8 @@ namespace BraviNor.Hal
                 }
             }
             Array.Resize<Byte>(ref tmpTxBuffer, j);
-            if (m_BoardIdentifier.Equals(Board_Identifier.PN640_EVAL_BOARD_1_0_BANGALORE))
+            if (m_BoardIdentifier.Equals(Board_Identifier.PN640_EVAL_BOARD_1_0_BANGALORE) ||
+                m_BoardIdentifier.Equals(Board_Identifier.PN640_EVAL_BOARD_1_0_GRATKORN))
             {
                 // EN_ADP199_1
                 if (countIOEx1 != 0)
