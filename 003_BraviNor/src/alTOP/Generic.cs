@@ -627,9 +627,9 @@ namespace BraviNor.alTOP
         /// <br> PH_TOP_INVALID_PARAMETER</br> 
         public Status_t ReadNdef(out Byte[] pData, out UInt16 pLength)
         {
-            // The buffer is sized to PHAL_MFDF_TAG_MEMORY_SIZE (1024 bytes). The native call gets
-            // only the array, not its size, so a message longer than this is not bounded here.
-            pData = new Byte[PHAL_MFDF_TAG_MEMORY_SIZE];
+            // The buffer is sized to UInt16.MaxValue, the largest length pLength can report. The
+            // native call gets only the array, not its size.
+            pData = new Byte[UInt16.MaxValue];
             pLength = 0;
             // pLength starts at 0 and is set by the library to the message length.
             UInt16 status = phalTop_ReadNdef (m_pDataParams, pData, ref pLength);
