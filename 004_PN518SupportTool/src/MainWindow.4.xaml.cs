@@ -75,13 +75,13 @@ namespace PN518SupportTool
             // The combo item's Tag must be a boxed byte. Any other tag type makes this cast throw.
             byte ucUse_EEPROM_LPCD_Attributes = (byte)selecteditem.Tag;
             // Each box is expected to start with a two-character prefix such as "0x", which
-            // Substring(2) drops. Text shorter than two characters throws here. An unparsable
+            // Substring(2) drops. Text shorter than two characters reads as empty. An unparsable
             // value leaves 0, and 0 fails the range check below.
-            byte.TryParse(tb_lpcdThreshold_val.Text.ToString().Substring(2), System.Globalization.NumberStyles.HexNumber, null, out Attrval);
-            byte.TryParse(tb_lpcdfieldOnTime.Text.ToString().Substring(2), System.Globalization.NumberStyles.HexNumber, null, out fieldOffTime);
-            byte.TryParse(tb_lpcdToggleBeforeFieldOnTime.Text.ToString().Substring(2), System.Globalization.NumberStyles.HexNumber, null, out toggleBeforeFieldOnTime);
-            byte.TryParse(tb_lpcdToggleAfterFieldOffTime.Text.ToString().Substring(2), System.Globalization.NumberStyles.HexNumber, null, out toggleAfterFieldOffTime);
-            int.TryParse(tb_lpcdref_val.Text.ToString().Substring(2), System.Globalization.NumberStyles.HexNumber, null, out Refval);
+            byte.TryParse(StripPrefix(tb_lpcdThreshold_val.Text.ToString()), System.Globalization.NumberStyles.HexNumber, null, out Attrval);
+            byte.TryParse(StripPrefix(tb_lpcdfieldOnTime.Text.ToString()), System.Globalization.NumberStyles.HexNumber, null, out fieldOffTime);
+            byte.TryParse(StripPrefix(tb_lpcdToggleBeforeFieldOnTime.Text.ToString()), System.Globalization.NumberStyles.HexNumber, null, out toggleBeforeFieldOnTime);
+            byte.TryParse(StripPrefix(tb_lpcdToggleAfterFieldOffTime.Text.ToString()), System.Globalization.NumberStyles.HexNumber, null, out toggleAfterFieldOffTime);
+            int.TryParse(StripPrefix(tb_lpcdref_val.Text.ToString()), System.Globalization.NumberStyles.HexNumber, null, out Refval);
             byte[] AddrVal;
             if (chb_EnablerGPIO_Ctrl.IsChecked == true)
             {
@@ -104,6 +104,11 @@ namespace PN518SupportTool
             {
                 MessageBox.Show(" The LPCD Threshold and Reference value is out of range. \n Enter Valid Values");
             }
+        }
+
+        private static string StripPrefix(string text)
+        {
+            return text.Length < 2 ? "" : text.Substring(2);
         }
 
         public void clear_LPCDData()
@@ -155,7 +160,7 @@ namespace PN518SupportTool
             List<uint> AGC_itvdd = null;
             statusMessageDPC_Correlation = supporttool.CorrelationTest(itvdd, stepSize, ITVDD_MAX, LoadingName, out AGC_itvdd);
             // AGC_ITVDD_dt
-            fillAGC_ITVDD_datatable(AGC_itvdd, LoadingName);
+            Dispatcher.Invoke(new Action(() => fillAGC_ITVDD_datatable(AGC_itvdd, LoadingName)));
 
             e.Result = itvdd.ToString() + ";" + ITVDD_MAX.ToString() + ";" + stepSize.ToString() + ";" + LoadingName.ToString() + ";" + GenericCaseNbr.ToString();
 
@@ -259,6 +264,10 @@ namespace PN518SupportTool
                     {
                         MessageBox.Show("Since the Value is not entered for ITVDD value, it will be taken as Zero by Default");
                     }
+                    // The original bytes at 0x59 and 0x81 are saved to fields first, so every
+                    // stop or cancel path can restore them after the test forces them to 0x01.
+                    displayStatus(supporttool.ReadEEPROM(0x59, out bTxocpVal), true);
+                    displayStatus(supporttool.ReadEEPROM(0x81, out bLUTSize), true);
                     if(InputBox_SupportTool.Show("Please enter the Name Loading cases", "Loading case Name" , "Default"+((Genericnumber) % 5), 750, 480, ref LoadingNames) == System.Windows.Forms.DialogResult.OK)
                     {
 
@@ -269,11 +278,6 @@ namespace PN518SupportTool
                         clearStatusBar();
                         startProgressBar("Performing correlation test ...");
                         displayStatusBar("Correlation test Undergoing...");
-
-                        // The original bytes at 0x59 and 0x81 are saved to fields first, so every
-                        // stop or cancel path can restore them after the test forces them to 0x01.
-                        displayStatus(supporttool.ReadEEPROM(0x59, out bTxocpVal), true);
-                        displayStatus(supporttool.ReadEEPROM(0x81, out bLUTSize), true);
 
                         // Both bytes are held at 0x01 for the whole series, until one of the
                         // restore paths runs.
@@ -430,7 +434,7 @@ namespace PN518SupportTool
             System.Array.ConstrainedCopy(data, 3, calibtx, 0, (int)maxloop);
             // TX settings travel as hex text and are converted only here, just before the call.
             statusMessageDPC_Calibration = supporttool.CalibrationTest(ui_ITVdd, PN518GUI_Tools.translateHexToDec(calibtx[loopcount]), out AGC_Value);
-            DPC_Calibration_AddAGC_Value(loopcount, AGC_Value);
+            Dispatcher.Invoke(new Action(() => DPC_Calibration_AddAGC_Value(loopcount, AGC_Value)));
             // Echoes the full argument back so the completion handler can advance the index
             // without reading the table.
             e.Result = data[0] + ";" + loopcount.ToString() + ";" + data[2];
@@ -536,6 +540,12 @@ namespace PN518SupportTool
                     DPC_Calibration_dt.Columns.Remove("Gear AGC-Hex");
                     DPC_Calibration_dt.Columns.Remove("Gear AGC-Dec");
                 }
+                ushort itvddLimit;
+                if (!ushort.TryParse(tb_gearitvddlimit.Text, out itvddLimit))
+                {
+                    MessageBox.Show(" Enter correct ITVDD limit value.");
+                    return;
+                }
                 calibration_para = loopval.ToString() + ";" + 0.ToString() + ";" + tb_gearitvddlimit.Text;
                 foreach (DataRow row1 in DPC_Calibration_dt.Rows)
                 {
@@ -602,7 +612,7 @@ namespace PN518SupportTool
                 DPC_Calibration_dt.Rows[GearNumber][3] = AGC_Value;
             }
 
-            // Called from the worker thread, so the rebind is marshalled to the UI thread. Setting
+            // The rebind runs on the UI thread. Setting
             // ItemsSource to null forces the grid to refresh.
             Dispatcher.Invoke(new Action(() =>
             {
