@@ -51,8 +51,8 @@ namespace PN518SupportTool.classes
                 // The device calls write through this variable, so it is reset before each call
                 // that takes it.
                 errorcode = uint.MaxValue;
-                // trc adds up the return codes, but nothing below checks it; only exceptions mark
-                // a failure.
+                // trc adds up the return codes; a nonzero sum is raised as an exception so the
+                // catch marks a failure.
                 trc += lib_ab.DutInit(i2c_addr, i2c_speed);
                 // bring device into HW reset state
                 trc += lib_ab.DevIoCtl(ACT_SET_VEN, VEN_RESET);                
@@ -70,6 +70,10 @@ namespace PN518SupportTool.classes
                 trc += lib_ab.DevIoCtl(ACT_SET_START, (byte) 0x00);                
                 errorcode = GPIO_MIFARE_MASK;
                 trc += lib_ab.DevIoCtl(ACT_ALLOCATE, TIMEUNIT_US, ref errorcode);
+                if (0 < trc)
+                {
+                    throw new Exception("ARMboard returned error code " + trc);
+                }
                 
             }
             catch (Exception e)
@@ -105,6 +109,10 @@ namespace PN518SupportTool.classes
                 trc += lib_ab.DevIoCtl(ACT_SET_START, (byte) 0x00);                
                 errorcode = GPIO_MIFARE_MASK;
                 trc += lib_ab.DevIoCtl(ACT_ALLOCATE, TIMEUNIT_US, ref errorcode);
+                if (0 < trc)
+                {
+                    throw new Exception("ARMboard returned error code " + trc);
+                }
 
             }
             catch (Exception e)
