@@ -256,7 +256,9 @@ namespace PN518SupportTool.classes
 
 
       //sendign the frame
-      SFWU(sfwu, _bw_sfwu);
+      StatusMessage sm = SFWU(sfwu, _bw_sfwu);
+      if (!(sm.getType().Equals(LogEventType.COMMAND_STATUS_SUCCESS)))
+        throw new Exception(sm.getInformation());
     }
 
     public StatusMessage DownloadLib_Init(ArmBoard armboard)
