@@ -1112,7 +1112,8 @@ namespace PN518SupportTool.classes
                             new List<MessageOutput>() { msgout_value }, new List<MessageInput>() { msgin_Address });
                         storestatus.addMessage(traceMessage);
 
-                        PollResult(this, storestatus);
+                        if (PollResult != null)
+                            PollResult(this, storestatus);
                         break;
                     }
                 }
