@@ -331,6 +331,7 @@ namespace PN518SupportTool.classes
 
             if (multiple)
             {
+                StatusMessage firstMessage = message;
                 while (true)
                 {
                     if (reset)
@@ -397,6 +398,8 @@ namespace PN518SupportTool.classes
                 // stopped.
                 d.getOutput(OutputType.NUMBER_REQA).setParameterValue(PN518GUI_Tools.convertToArrayMSB(i));
                 d.getOutput(OutputType.NUMBER_REQAFAIL).setParameterValue(PN518GUI_Tools.convertToArrayMSB(cpt_err));
+                if (!ReferenceEquals(message, firstMessage))
+                    message.addMessage(d);
 
                 return message;
             }
