@@ -128,6 +128,7 @@ namespace PN518SupportTool.classes
             }
 
             if (multiple){  
+                StatusMessage firstStatus = status;
                 while (true)
                 {
                     if (reset == true)
@@ -138,7 +139,7 @@ namespace PN518SupportTool.classes
                         PN518GUI_Tools.CheckSuccess(statuscode, ref status);
                         tracemessage = new TraceMessage(KeyMessage.FIELD_RESET, null, null);
                         status.addMessage(tracemessage);
-                        if (!status.getType().Equals(LogEventType.COMMAND_STATUS_SUCCESS))
+                        if (!statuscode.Equals(new BraviNor.Status_t(BraviNor.Error_CompCode.COMP_OK, BraviNor.Error_Gen.NXPRDLIB_OK)))
                         {
                             status.setInformation(status.getInformation() + "-->" + LogKeyMessage.getLogKey(KeyMessage.FIELD_RESET).string_error);
                             return status;
@@ -190,9 +191,11 @@ namespace PN518SupportTool.classes
                     }
                 }
                 // The counters go into the display message created before the loop, as big-endian
-                // arrays.
+                // arrays, which the returned status carries.
                 displaymessage.getOutput(OutputType.NUMBER_REQB).setParameterValue(PN518GUI_Tools.convertToArrayMSB(numberREQB));
                 displaymessage.getOutput(OutputType.NUMBER_REQBFAIL).setParameterValue(PN518GUI_Tools.convertToArrayMSB(numberREQBFAILED));
+                if (!ReferenceEquals(status, firstStatus))
+                    status.addMessage(displaymessage);
                 return status;
             }else
             {
