@@ -71,6 +71,10 @@ namespace PN518SupportTool.classes
                             break;
                         }
                     }
+                    else
+                    {
+                        abs = null;
+                    }
 
                 }
                 catch (Exception ex)
@@ -287,8 +291,8 @@ namespace PN518SupportTool.classes
             // call reconnects.
             if (!bflag)
             {
-                bflag = true;
                 InitLib(armBoardId);
+                bflag = true;
             }
             byte status;
             byte error;
