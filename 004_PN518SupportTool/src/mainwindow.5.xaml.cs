@@ -25,7 +25,7 @@ namespace PN518SupportTool
 
                 // The string passed here tells the background worker whether to start or stop; it
                 // accepts no new run while one is still busy, so a second click before it finishes
-                // throws.
+                // is ignored.
                 _bwEMVCoLoopbackApp.RunWorkerAsync(task);
 
                 Appstarted = true;
@@ -33,6 +33,10 @@ namespace PN518SupportTool
             else
             {
                 string task = "StopApplication";
+                if (_bwEMVCoLoopbackApp.IsBusy)
+                {
+                    return;
+                }
                 // The flag is cleared before the stop run, so the next click always starts again.
                 Appstarted = false;
                 _bwEMVCoLoopbackApp.RunWorkerAsync(task);
