@@ -337,10 +337,11 @@ namespace PN518SupportTool.classes
                     if (reset)
                     {
                         //RF field cycle
-                        PN518GUI_Tools.CheckSuccess(halPN5180.FieldReset(), ref message);
+                        retVal = halPN5180.FieldReset();
+                        PN518GUI_Tools.CheckSuccess(retVal, ref message);
                         t = new TraceMessage(KeyMessage.FIELD_RESET, null, null);
                         message.addMessage(t);
-                        if (!message.getType().Equals(LogEventType.COMMAND_STATUS_SUCCESS))
+                        if (!retVal.Equals(BraviNor.Error_Gen.SUCCESS))
                         {
                             message.setInformation(message.getInformation() + "-->" + LogKeyMessage.getLogKey(KeyMessage.FIELD_RESET).string_error);
                             return message;

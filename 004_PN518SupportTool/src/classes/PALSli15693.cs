@@ -169,10 +169,11 @@ namespace PN518SupportTool.classes
                         // starts from a fresh field.
                         if (reset == true)
                         {
-                            PN518GUI_Tools.CheckSuccess(halPN5180.FieldReset(), ref returnSt);
+                            Status_t statusFieldReset = halPN5180.FieldReset();
+                            PN518GUI_Tools.CheckSuccess(statusFieldReset, ref returnSt);
                             msgSt = new TraceMessage(KeyMessage.FIELD_RESET, null, null);
                             returnSt.addMessage(msgSt);
-                            if ((returnSt.getType()).Equals(LogEventType.COMMAND_STATUS_SUCCESS))
+                            if (statusFieldReset.Equals(Error_Gen.SUCCESS))
                             {
                                 //should not return now, since it will not know if the field was on related to this command 
                             }
