@@ -115,15 +115,9 @@ namespace PN518SupportTool.Tests
         public void Init_NoBoard_StopsAtBoardStep()
         {
             tool.closePort();
-            // Another program holds every board the stand-in serves (Open throws when none is left).
-            List<LibAbS> taken = new List<LibAbS>();
+            List<LibAbS> taken = TakeAllBoards();
             try
             {
-                for (LibAbS ab = new LibAbS("ARMBoard.dll"); ; ab = new LibAbS("ARMBoard.dll"))
-                {
-                    try { ab.Open(null); } catch (Exception) { break; }
-                    taken.Add(ab);
-                }
                 List<StatusMessage> result = tool.initSupportTool();
                 Assert.Equal(4, result.Count);
                 StatusMessage bal = result.Last();
@@ -136,6 +130,34 @@ namespace PN518SupportTool.Tests
             {
                 taken.ForEach(ab => ab.Close());
             }
+        }
+
+        /// <summary>Another program holds every board the stand-in serves (Open throws when none is left).</summary>
+        static List<LibAbS> TakeAllBoards()
+        {
+            List<LibAbS> taken = new List<LibAbS>();
+            for (LibAbS ab = new LibAbS("ARMBoard.dll"); ; ab = new LibAbS("ARMBoard.dll"))
+            {
+                try { ab.Open(null); } catch (Exception) { return taken; }
+                taken.Add(ab);
+            }
+        }
+
+        [Fact]
+        public void ExampleApplication_RunAfterTheBoardWasTaken_ConnectsAgain()
+        {
+            List<LibAbS> taken = TakeAllBoards();
+            try
+            {
+                Assert.Throws<Exception>(() => tool.RunApplication());
+            }
+            finally
+            {
+                taken.ForEach(ab => ab.Close());
+            }
+            Ok(tool.RunApplication());
+            Assert.Equal(SystemState.EXAMPLE_APPLICATION, tool.getState());
+            Ok(tool.CloseConnect());
         }
 
         [Fact]
@@ -307,12 +329,14 @@ namespace PN518SupportTool.Tests
                 rounds.Add(m);
                 if (rounds.Count == 3) tool.setEnduserA(true);
             };
-            Ok(tool.activateCardA(true, false, 0, 0, 0));
+            StatusMessage last = Ok(tool.activateCardA(true, false, 0, 0, 0));
             Assert.Equal(3, rounds.Count);
             Assert.All(rounds, r => Assert.Equal(Hex("0044"), FirstOutput(r.getMessage(KeyMessage.REQAENDLESS))));
             Message counters = rounds[0].getMessage(KeyMessage.DISPLAY_ENDLESSREQA);
             Assert.Equal(3u, PN518GUI_Tools.convertToUint(counters.getOutput(OutputType.NUMBER_REQA).getParameterValue()));
             Assert.Equal(0u, PN518GUI_Tools.convertToUint(counters.getOutput(OutputType.NUMBER_REQAFAIL).getParameterValue()));
+            // The message returned after the stop carries the final counts for the window.
+            Assert.Same(counters, last.getMessage(KeyMessage.DISPLAY_ENDLESSREQA));
         }
 
         [Fact]
