@@ -1,5 +1,5 @@
 /* Stand-in for the ARM board and its USB link: the native ARMBoard.dll whose phRpc_H_* functions
-   001's LibAbS binds by name. It is not the maker's library and runs no hardware. It serves up to
+   ARMBoard's LibAbS binds by name. It is not the maker's library and runs no hardware. It serves up to
    MAX_BOARDS boards (Open takes the next one not open; board n has the CPU serial number 00 .. 00 n)
    and each board keeps what it is given and answers from it: settings, I/O controls and lines,
    EEPROM, test program, DAQ values, and a plain device under test on the DUT link. That device
@@ -24,7 +24,7 @@
 #define LIB_VERSION 0x0100      /* host library (PCLIB_SWID) and board firmware (SWID) versions */
 #define FW_VERSION 0x0100
 
-/* values of 001's constant classes */
+/* values of ARMBoard's constant classes */
 enum { IOF_OFF, IOF_I2C, IOF_SPI, IOF_UART };
 enum { LOOPBACK = 64, SPI_AUTONSS = 65, RAWMODE = 66, SET_DLLMODE = 71, SET_I2C_ADDRESS = 73,
        CRC_ENABLE = 78, SET_LOGICAL_ID = 83, SET_SPEED = 86, WAIT = 87, GET_IRQLVL = 88, GET_SPEED = 92 };

@@ -1,5 +1,5 @@
 /* Stand-in for the firmware-download library: the native DownloadLib.dll whose phLibDl_* functions
-   002's LibDlS binds by name. It is not the maker's library; it has only the functions the tool
+   DownloadLibNet's LibDlS binds by name. It is not the maker's library; it has only the functions the tool
    reaches. SendCheckResponse frames the data it is given (2-byte big-endian length, then data),
    sends the frame through the Tx delegate, reads the answer through the Rx delegate (both handed
    over by SetDelegates) and checks it: the device answers a status frame 00 01 <status>, status 0

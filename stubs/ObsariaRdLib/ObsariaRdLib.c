@@ -1,5 +1,5 @@
 /* Stand-in for the reader library ObsariaRdLib.dll and the front-end chip behind it, with one card
-   in its field. It is not the maker's library and drives no hardware: the functions that 003's
+   in its field. It is not the maker's library and drives no hardware: the functions that BraviNor's
    wrappers bind work on a small model of the chip, and the card answers the frames it is sent.
 
    The bus (phbalReg_Abend_*) opens the board library it is handed (phRpc_H_Open / _Close); a
@@ -37,13 +37,13 @@
 #include <stdlib.h>
 #include <string.h>
 
-/* status: component in the high byte, error in the low byte (003's Status_t) */
+/* status: component in the high byte, error in the low byte (BraviNor's Status_t) */
 enum { C_BAL = 1, C_HAL, C_P4, C_MIFARE, C_SLI, C_MFDF = 0x12 };
 enum { TIMEOUT = 1, INVALID = 0x21, UNSUPPORTED, USE_COND, CARD_ERROR = 0x80 };
 #define ERR(c, e) ((uint16_t)((c) << 8 | (e)))
 #define CHECK(x) do { uint16_t s_ = (x); if (s_) return s_; } while (0)
 
-/* parameter blocks, as 003's DataParams_t lay them out (Pack = 1) */
+/* parameter blocks, as BraviNor's DataParams_t lay them out (Pack = 1) */
 #pragma pack(push, 1)
 typedef struct { uint16_t wId; void *lib, *dutTx, *dutRx, *dutInfo, *dutIoCtl, *board, *lpcId, *irqThread;
                  uint32_t threadId; uint8_t stop; void *mutex; } bal_t;

@@ -7,7 +7,7 @@ using Xunit;
 namespace PN518SupportTool.Tests
 {
     /// <summary>
-    /// 001's LibAbS on the board stand-in (stubs/ARMBoard), one test per purpose of its surface.
+    /// ARMBoard's LibAbS on the board stand-in (stubs/ARMBoard), one test per purpose of its surface.
     /// </summary>
     public class ARMBoardTests : IDisposable
     {

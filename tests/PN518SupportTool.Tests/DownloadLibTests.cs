@@ -10,7 +10,7 @@ using Xunit;
 namespace PN518SupportTool.Tests
 {
     /// <summary>
-    /// 002's LibDlS on the download-library stand-in (stubs/DownloadLib), joined to the board the way
+    /// DownloadLibNet's LibDlS on the download-library stand-in (stubs/DownloadLib), joined to the board the way
     /// FirmwareDowloader joins them: its delegates call the board's DutTx / DutRx methods.
     /// </summary>
     public class DownloadLibTests : IDisposable

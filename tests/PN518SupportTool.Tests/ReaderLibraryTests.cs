@@ -9,7 +9,7 @@ using Xunit;
 namespace PN518SupportTool.Tests
 {
     /// <summary>
-    /// 003's wrappers of the reader library as the tool's classes/ call them, on the reader
+    /// BraviNor's wrappers of the reader library as the tool's classes/ call them, on the reader
     /// stand-in (stubs/ObsariaRdLib) over the board stand-in. Each test opens its own board the way
     /// BoardCommunication.BALInit, HardwareLayerPN518.OSALInit and HALInit do, and sets the card in
     /// the field with the stand-in's phStub_SetCard.
