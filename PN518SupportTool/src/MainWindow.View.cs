@@ -17,7 +17,7 @@ namespace PN518SupportTool
 
         /// <summary>
         /// The view, the part MainWindow.xaml would hold: it places every control that the field
-        /// initializers of MainWindow.2.cs create into the window, and gives labels and buttons
+        /// initializers of MainWindow.Controls.cs create into the window, and gives labels and buttons
         /// their text. It gives the window its base title, so it must run before the constructor
         /// appends the version to it.
         /// </summary>

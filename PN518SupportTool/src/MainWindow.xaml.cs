@@ -61,7 +61,7 @@ namespace PN518SupportTool
         StatusMessage statusMessageEMVCoLoopbackApp = new StatusMessage();
         static BackgroundWorker _bwEMVCoLoopbackApp = null;
         // Out of the build: an older copy of the constructor, MainWindow_Closing and their worker
-        // set, which name members nothing holds; the window is built from MainWindow.2.xaml.cs.
+        // set, which name members nothing holds; the window is built from MainWindow.StartAndCards.xaml.cs.
 #if OLDER_COPY
         #region constructor
 
