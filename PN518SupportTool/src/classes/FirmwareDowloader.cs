@@ -115,9 +115,9 @@ namespace PN518SupportTool.classes
     /// Converts one hex digit character to its value, for example 'B' gives 11; any other character
     /// gives 0.
     /// </summary>
-    public static byte MyUTF8Encoding(byte input)
+    public static byte HexDigitValue(byte input)
     {
-      if (input >= '0' && input <= '9') return (byte)(input - '0' + 0);
+      if (input >= '0' && input <= '9') return (byte)(input - '0');
       if (input >= 'a' && input <= 'f') return (byte)(input - 'a' + 10);
       if (input >= 'A' && input <= 'F') return (byte)(input - 'A' + 10);
       return 0;
@@ -234,7 +234,7 @@ namespace PN518SupportTool.classes
     {
       // Decoding in place is safe because byte i is always written after bytes 2i and 2i+1 are
       // read; only the first half of sig then holds binary data.
-      sig[i] = (byte)((MyUTF8Encoding((byte)(sig[i*2]))<<4) | MyUTF8Encoding((byte)(sig[i*2+1])));
+      sig[i] = (byte)((HexDigitValue(sig[i*2])<<4) | HexDigitValue(sig[i*2+1]));
     }
 
     Console.WriteLine("DBG " +sig[0]+"-"+sig[1]+"-"+sig[2]+"-"+ sig[3]);
