@@ -146,23 +146,23 @@ namespace PN518SupportTool
             //   or break up the work in other ways, but for this example, 
             //   it's all in one method for simplicity's sake.
             string[] data = e.Argument.ToString().Split(new Char[] { ';' });
-            // Field order here is itvdd;ITVDD_MAX;stepSize;name;caseNumber. e.Result is rebuilt in
+            // Field order here is itvdd;stepSize;ITVDD_MAX;name;caseNumber. e.Result is rebuilt in
             // this same order, so the completion handler can forward data[0..2] unchanged to the
             // next case.
             ushort itvdd = Convert.ToUInt16(data[0]);
-            byte ITVDD_MAX = Convert.ToByte(data[1]);
-            byte stepSize = Convert.ToByte(data[2]);
+            byte stepSize = Convert.ToByte(data[1]);
+            byte ITVDD_MAX = Convert.ToByte(data[2]);
             string LoadingName = data[3] as string;
             byte GenericCaseNbr = Convert.ToByte(data[4]);
             // The stop flag is cleared before every case. A stop request only ends the case that
             // is currently running.
             supporttool.setStopAGCLoading(false);
             List<uint> AGC_itvdd = null;
-            statusMessageDPC_Correlation = supporttool.CorrelationTest(itvdd, stepSize, ITVDD_MAX, LoadingName, out AGC_itvdd);
+            statusMessageDPC_Correlation = supporttool.CorrelationTest(itvdd, ITVDD_MAX, stepSize, LoadingName, out AGC_itvdd);
             // AGC_ITVDD_dt
             Dispatcher.Invoke(new Action(() => fillAGC_ITVDD_datatable(AGC_itvdd, LoadingName)));
 
-            e.Result = itvdd.ToString() + ";" + ITVDD_MAX.ToString() + ";" + stepSize.ToString() + ";" + LoadingName.ToString() + ";" + GenericCaseNbr.ToString();
+            e.Result = itvdd.ToString() + ";" + stepSize.ToString() + ";" + ITVDD_MAX.ToString() + ";" + LoadingName.ToString() + ";" + GenericCaseNbr.ToString();
 
         }
         #region _bw_RunWorkerCompleted
@@ -271,8 +271,8 @@ namespace PN518SupportTool
                     if(InputBox_SupportTool.Show("Please enter the Name Loading cases", "Loading case Name" , "Default"+((Genericnumber) % 5), 750, 480, ref LoadingNames) == System.Windows.Forms.DialogResult.OK)
                     {
 
-                        // Built as itvdd;stepsize;ITVDD_MAX;..., while the worker reads the second
-                        // and third fields as ITVDD_MAX and stepSize.
+                        // Built as itvdd;stepsize;ITVDD_MAX;..., the order in which the worker
+                        // reads them.
                         calibrationparam = itvdd.ToString() + ";" + stepsize.ToString() + ";" + ITVDD_MAX.ToString() + ";" + LoadingNames.ToString() + ";" + Genericnumber;
 
                         clearStatusBar();
