@@ -540,8 +540,7 @@ namespace PN518SupportTool
                     DPC_Calibration_dt.Columns.Remove("Gear AGC-Hex");
                     DPC_Calibration_dt.Columns.Remove("Gear AGC-Dec");
                 }
-                ushort itvddLimit;
-                if (!ushort.TryParse(tb_gearitvddlimit.Text, out itvddLimit))
+                if (!ushort.TryParse(tb_gearitvddlimit.Text, out _))
                 {
                     MessageBox.Show(" Enter correct ITVDD limit value.");
                     return;
@@ -612,8 +611,7 @@ namespace PN518SupportTool
                 DPC_Calibration_dt.Rows[GearNumber][3] = AGC_Value;
             }
 
-            // The rebind runs on the UI thread. Setting
-            // ItemsSource to null forces the grid to refresh.
+            // Setting ItemsSource to null forces the grid to refresh.
             Dispatcher.Invoke(new Action(() =>
             {
                 dg_DPC_Cal.ItemsSource = null;

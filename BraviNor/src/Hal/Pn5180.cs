@@ -1780,7 +1780,7 @@ namespace BraviNor.Hal
                                                                UInt16 wAddress,
                                                                byte bData)
         {
-            return phhalHw_Pn5180_Instr_WriteE2Prom(pDataParams, (byte)wAddress, new byte[] { bData }, (byte)1);
+            return phhalHw_Pn5180_Instr_WriteE2Prom(pDataParams, (byte)wAddress, new byte[] { bData }, 1);
         }
 
         [DllImport("ObsariaRdLib.dll", EntryPoint = "phhalHw_Pn518_Cmd_WriteE2Multiple")]
