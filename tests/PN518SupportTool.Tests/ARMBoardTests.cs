@@ -298,40 +298,27 @@ namespace PN518SupportTool.Tests
         }
 
         /// <summary>
-        /// The calls and values of classes/ArmBoard.cs ArmBoard_Interface(cpol, cpha, spi_speed), as
-        /// FirmwareDowloader.SecureFirmwareUpgrade makes them.
+        /// classes/ArmBoard.cs ArmBoard_Interface(cpol, cpha, spi_speed), as
+        /// FirmwareDowloader.SecureFirmwareUpgrade opens the board, then CloseArmboard.
         /// </summary>
         [Fact]
         public void ArmBoardInterfaceSequence_AsTheToolCallsIt()
         {
-            const byte ACT_SET_VEN = 66, VEN_RESET = 0, ACT_ALLOCATE = 68, ACT_WAIT = 69, ACT_SET_START = 74,
-                       ACT_BIC = 77, TIMEUNIT_US = 0xff, BIC_PN51X = 1;
+            const byte ACT_ALLOCATE = 68, TIMEUNIT_US = 0xff;
             const uint GPIO_MIFARE_MASK = 2;
-            LibAbS lib_ab = new LibAbS("ARMBoard.dll");
-            lib_ab.Open(null);
-            IntPtr handle = lib_ab.GetHLib();
-            byte trc = 0;
-            uint errorcode;
-            trc += lib_ab.DutInit(6400000, 0x00, 0x00);
-            trc += lib_ab.DevIoCtl(ACT_SET_VEN, VEN_RESET);
-            errorcode = 5000;
-            trc += lib_ab.DevIoCtl(ACT_WAIT, TIMEUNIT_US, ref errorcode);
-            trc += lib_ab.DevIoCtl(ACT_BIC, BIC_PN51X);
-            trc += lib_ab.DevIoCtl(ACT_SET_START, (byte)0x00);
-            errorcode = GPIO_MIFARE_MASK;
-            trc += lib_ab.DevIoCtl(ACT_ALLOCATE, TIMEUNIT_US, ref errorcode);
+            classes.ArmBoard armboard = new classes.ArmBoard();
+            Assert.Equal(LogEventType.COMMAND_STATUS_SUCCESS, armboard.ArmBoard_Interface(0x00, 0x00, 6400000).getType());
+            LibAbS lib_ab = armboard.ArmBoardLib;
 
-            Assert.NotEqual(IntPtr.Zero, handle);
-            Assert.Equal(0, trc);
+            Assert.NotEqual(IntPtr.Zero, armboard.Handle);
             Assert.Equal(OK, lib_ab.DutGetMode(out uint mode));
             Assert.Equal(DevInitType.ENABLE_SPI, mode & DutIoMode.MODE_MASK);
             Assert.Equal(6400000 / DutIoMode.SPEED_LSB, Speed(mode));
-            errorcode = IoCtlOpt.NOT_APPLICABLE;
+            uint errorcode = IoCtlOpt.NOT_APPLICABLE;
             Assert.Equal(OK, lib_ab.DevIoCtl(ACT_ALLOCATE, TIMEUNIT_US, ref errorcode));
             Assert.Equal(GPIO_MIFARE_MASK, errorcode);
 
-            // CloseArmboard
-            Assert.Equal(OK, lib_ab.Close());
+            Assert.Equal(LogEventType.COMMAND_STATUS_SUCCESS, armboard.CloseArmboard().getType());
             Assert.Equal(IntPtr.Zero, lib_ab.GetHLib());
         }
     }

@@ -15,7 +15,7 @@ namespace PN518SupportTool.Tests
     /// </summary>
     public class DownloadLibTests : IDisposable
     {
-        readonly LibAbS board = new LibAbS("ARMBoard.dll");
+        readonly LibAbS board;
         readonly LibDlS dl = new LibDlS("DownloadLib.dll");
         readonly LibDlS.CbTxRx cbtx, cbrx;
         readonly List<byte[]> sent = new List<byte[]>(), answers = new List<byte[]>();
@@ -23,15 +23,10 @@ namespace PN518SupportTool.Tests
         public DownloadLibTests()
         {
             // ArmBoard_Interface over SPI as SecureFirmwareUpgrade opens it, then EnterDownloadMode.
-            board.Open(null);
-            board.DutInit(6400000, 0x00, 0x00);
-            uint errorcode = 1;
-            board.DevIoCtl(71 /* ACT_ALLOCATE_FDL */, 0xff, ref errorcode);
-            board.DevIoCtl(78 /* ACT_SET_START_FDL */, 0x01);
-            board.DevIoLineCtl(8 /* GPIO_DWL_REQ */, 1);
-            board.DevIoLineCtl(25 /* GPIO_CLK_REQ */, 1);
-            board.DevIoLineCtl(4 /* GPIO_VEN */, 0);
-            board.DevIoLineCtl(4, 1);
+            classes.ArmBoard armboard = new classes.ArmBoard();
+            armboard.ArmBoard_Interface(0x00, 0x00, 6400000);
+            armboard.EnterDownloadMode();
+            board = armboard.ArmBoardLib;
 
             // DownloadLib_Init
             cbtx = (IntPtr libH, ref IntPtr txBuf, IntPtr txBufLen) => CallBoard(board.GetTxM(), libH, ref txBuf, txBufLen, sent);
