@@ -612,11 +612,8 @@ namespace PN518SupportTool
             }
 
             // Setting ItemsSource to null forces the grid to refresh.
-            Dispatcher.Invoke(new Action(() =>
-            {
-                dg_DPC_Cal.ItemsSource = null;
-                dg_DPC_Cal.ItemsSource = DPC_Calibration_dt.DefaultView;
-            }));
+            dg_DPC_Cal.ItemsSource = null;
+            dg_DPC_Cal.ItemsSource = DPC_Calibration_dt.DefaultView;
 
         }
 
