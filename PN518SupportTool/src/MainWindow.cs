@@ -366,9 +366,9 @@ namespace PN518SupportTool
         private void bt_Readeeprom_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             byte add;
-            // Substring(2) drops the two-character "0x" prefix, so the text must be at least two
-            // characters long. If parsing fails, add stays 0.
-            Byte.TryParse(tb_EEpromaddress.Text.ToString().Substring(2),
+            // StripPrefix drops the two-character "0x" prefix; shorter text reads as empty. If
+            // parsing fails, add stays 0.
+            Byte.TryParse(StripPrefix(tb_EEpromaddress.Text.ToString()),
                 System.Globalization.NumberStyles.HexNumber, null, out add);
             // 237 is 0xED, so readable addresses are 0x00 to 0xEC.
             if (add >= 0 && add < 237)
@@ -383,11 +383,11 @@ namespace PN518SupportTool
         private void bt_Writeeeprom_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             byte add;
-            Byte.TryParse(tb_EEpromaddress.Text.ToString().Substring(2),
+            Byte.TryParse(StripPrefix(tb_EEpromaddress.Text.ToString()),
                 System.Globalization.NumberStyles.HexNumber, null, out add);
             byte data;
             // Same "0x" prefix rule as the address; if parsing fails, data stays 0.
-            Byte.TryParse(tb_EEpromdata.Text.ToString().Substring(2),
+            Byte.TryParse(StripPrefix(tb_EEpromdata.Text.ToString()),
                 System.Globalization.NumberStyles.HexNumber, null, out data);
             // Writes are accepted only from 0x16 to 0xEC, so addresses below 0x16 can be read but
             // not written from here. A byte can never fall outside 0 to 255, so the data test
