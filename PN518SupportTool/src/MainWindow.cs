@@ -252,9 +252,11 @@ namespace PN518SupportTool
         }
         private void tb_hexvalue_KeyUp(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            // The hex box is parsed as base 16, and an empty box gives all bits 0.
-            if (tb_hexvalue.text != "") fillBinaryRepresentation(System.Convert.ToUInt32(tb_hexvalue.text, 16));
-            else fillBinaryRepresentation(0);
+            // The hex box is parsed as base 16, and an empty box gives all bits 0. Digits that
+            // don't fit in 32 bits leave the bits as they are.
+            uint val;
+            if (tb_hexvalue.text == "") fillBinaryRepresentation(0);
+            else if (UInt32.TryParse(tb_hexvalue.text, System.Globalization.NumberStyles.HexNumber, null, out val)) fillBinaryRepresentation(val);
         }
         private void tb_bit0_KeyUp(object sender, System.Windows.Input.KeyEventArgs e)
         {
@@ -367,11 +369,11 @@ namespace PN518SupportTool
         {
             byte add;
             // StripPrefix drops the two-character "0x" prefix; shorter text reads as empty. If
-            // parsing fails, add stays 0.
-            Byte.TryParse(StripPrefix(tb_EEpromaddress.Text.ToString()),
+            // parsing fails, the address is refused as out of range.
+            bool addParsed = Byte.TryParse(StripPrefix(tb_EEpromaddress.Text.ToString()),
                 System.Globalization.NumberStyles.HexNumber, null, out add);
             // 237 is 0xED, so readable addresses are 0x00 to 0xEC.
-            if (add >= 0 && add < 237)
+            if (addParsed && add >= 0 && add < 237)
             {
                 byte data;
                 displayStatus(supporttool.ReadEEPROM(add, out data), true);
@@ -386,13 +388,13 @@ namespace PN518SupportTool
             Byte.TryParse(StripPrefix(tb_EEpromaddress.Text.ToString()),
                 System.Globalization.NumberStyles.HexNumber, null, out add);
             byte data;
-            // Same "0x" prefix rule as the address; if parsing fails, data stays 0.
-            Byte.TryParse(StripPrefix(tb_EEpromdata.Text.ToString()),
+            // Same "0x" prefix rule as the address; if parsing fails, nothing is written.
+            bool dataParsed = Byte.TryParse(StripPrefix(tb_EEpromdata.Text.ToString()),
                 System.Globalization.NumberStyles.HexNumber, null, out data);
             // Writes are accepted only from 0x16 to 0xEC, so addresses below 0x16 can be read but
-            // not written from here. A byte can never fall outside 0 to 255, so the data test
-            // always passes.
-            if (add >= 0x16 && add < 237 && data >= 0 && data <= 255)
+            // not written from here. An unparsable address stays 0 and is refused too. A byte can
+            // never fall outside 0 to 255, so the data range test always passes.
+            if (dataParsed && add >= 0x16 && add < 237 && data >= 0 && data <= 255)
             {
                 displayStatus(supporttool.WriteEEPROM(add, data), true);
             }
@@ -871,6 +873,8 @@ namespace PN518SupportTool
             // The worker argument is "threshold;timeout": index 0 is the threshold and index 1 is
             // the timeout.
             string[] args = e.Argument.ToString().Split(';');
+            // Cleared first, so a run that throws leaves no earlier result behind.
+            statusMessageLPCD = null;
             uint timeout = System.Convert.ToUInt32(args[1]);
             uint TxpThreshold = System.Convert.ToUInt32(args[0]);
             // The first value is cast through a byte to the LPCD mode. The option is left at its
@@ -885,9 +889,9 @@ namespace PN518SupportTool
                 displayStatus(statusMessageLPCD, true);
             }
             clearStatusBar();
-            // An error status from LPCD is reported as no card, and any other status as a card
-            // detected.
-            if (statusMessageLPCD.getType() == LogEventType.COMMAND_STATUS_ERROR)
+            // No status (the run threw) or an error status from LPCD is reported as no card, and
+            // any other status as a card detected.
+            if (statusMessageLPCD == null || statusMessageLPCD.getType() == LogEventType.COMMAND_STATUS_ERROR)
                 displayStatusBar("CARD NOT DETECTED ... ");
             else
                 displayStatusBar("CARD DETECTED ... ");

@@ -191,7 +191,7 @@ namespace PN518SupportTool.Tests
         [Fact]
         public void LpcdConfiguration_KeptAndDetection()
         {
-            // configLPCD(standby mode): the mode as DPC_TIME, the detection time, then Lpcd.
+            // configLPCD(standby mode) sets, among others, the mode as DPC_TIME and the detection time, then calls Lpcd.
             Assert.Equal(OK, hal.LPCD_SetConfig(Pn5180.LpcdConfig.DPC_TIME, (ushort)Pn5180.LpcdMode.POWERDOWN));
             Assert.Equal(OK, hal.LPCD_SetConfig(Pn5180.LpcdConfig.TIME_TO_DETECT, 200));
             Assert.Equal(OK, hal.LPCD_GetConfig(Pn5180.LpcdConfig.LPCD_MODE, out ushort mode));

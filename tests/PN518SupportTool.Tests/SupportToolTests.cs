@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using ARMBoard;
 using BraviNor;
@@ -164,14 +165,23 @@ namespace PN518SupportTool.Tests
         public void Init_MalformedConfigurationFile_StopsBeforeBoard()
         {
             tool.closePort();
-            string file = Path.Combine(ConfigDir("ConfigurationXML"), "registersPN518.xml");
+            InitStopsOn("registersPN518.xml", good => good.Substring(0, good.IndexOf("</Register>")), "Incorrect XML layout");
+            // A data region that lies wholly inside the span of the RF configurations.
+            InitStopsOn("E2PromPN518mapping.xml", good => good.Replace("<Region regionName=\"RFConfiguration\"",
+                "<Region regionName=\"Inside\" regionOffset=\"0x150\" regionLength=\"0x04\" regionAccess=\"NOT_ACCESSIBLE\" regionType=\"DATA\"></Region>"
+                + "<Region regionName=\"RFConfiguration\""), "interweaving of the regions");
+        }
+
+        void InitStopsOn(string fileName, Func<string, string> spoil, string error)
+        {
+            string file = Path.Combine(ConfigDir("ConfigurationXML"), fileName);
             string good = File.ReadAllText(file);
-            File.WriteAllText(file, good.Substring(0, good.IndexOf("</Register>")));
+            File.WriteAllText(file, spoil(good));
             try
             {
-                StatusMessage s = tool.initSupportTool().Single();
+                StatusMessage s = tool.initSupportTool().Last();
                 Assert.Equal(LogEventType.USER_ERROR, s.getType());
-                Assert.Contains("Incorrect XML layout", s.getInformation());
+                Assert.Contains(error, s.getInformation());
                 Assert.Equal(SystemState.NOT_CONNECTED, tool.getState());
             }
             finally
@@ -405,6 +415,11 @@ namespace PN518SupportTool.Tests
             Card(CARD_A);
             StatusMessage found = Ok(tool.configLPCD(Pn5180.LpcdMode.POWERDOWN, Pn5180.LpcdOption.NONE, 0, 0, 100, 200));
             Assert.Equal(new byte[] { (byte)Pn5180.LpcdMode.POWERDOWN }, Input(found, KeyMessage.DISPLAY_PERFORMLPCD, "LpcdMode"));
+            // The power-down time reaches the chip as its LPCD wake-up time.
+            object layer = typeof(classes.PN518SupportTool).GetField("PN518", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tool);
+            Pn5180 hal = (Pn5180)layer.GetType().GetMethod("getHAL").Invoke(layer, null);
+            Assert.Equal(new Status_t(), hal.LPCD_GetConfig(Pn5180.LpcdConfig.SET_LPCD_WAKEUPTIME_MS, out ushort powerDownTime));
+            Assert.Equal(100, powerDownTime);
 
             // Reference (LSB first in the EEPROM), field-on time, threshold, control, GPIO toggles.
             Ok(tool.LPCD_Ref_threshold_config(new byte[] { 0x12, 0x34 }, 0x05, 0x00, 0x10, 0x01, 0x02));

@@ -120,9 +120,9 @@ namespace PN518SupportTool.classes
                     protocolMin = tmp.getRegionOffset();
                     protocolMax = tmp.getRegionOffset() + tmp.getRegionLength();
 
-                    // Only strictly interior overlaps are rejected, so a value equal to either end
-                    // of a data range is accepted.
-                    if (dataMin > protocolMin && dataMin < protocolMax || protocolsMax > protocolMin && protocolsMax < protocolMax)
+                    // Any shared byte is rejected, a data range inside the protocol span too;
+                    // ranges that only touch at an end are accepted.
+                    if (dataMin < protocolMax && protocolsMax > protocolMin)
                         throw new E2PROMmappingException("interweaving of the regions");
                 }
             }

@@ -652,8 +652,8 @@ namespace PN518SupportTool.classes
             MessageInput msgin_mode = new MessageInput("LpcdMode", new byte[] { (byte)mode });
             MessageInput msgin_time = new MessageInput("detectionTimeUs", PN518GUI_Tools.convertToArrayMSB(detectionTimeUs));
 
-            // Both modes pass the mode value as DPC_TIME. Only standby also sets the detection
-            // time.
+            // Both modes pass the mode value as DPC_TIME. Only standby also sets the power-down
+            // and detection times.
             if (mode == Pn5180.LpcdMode.ACTIVE_MODE)
             {
                 halPN5180.LPCD_SetConfig(Pn5180.LpcdConfig.DPC_TIME, (ushort)mode);
@@ -661,6 +661,9 @@ namespace PN518SupportTool.classes
             else
             {
                 halPN5180.LPCD_SetConfig(Pn5180.LpcdConfig.DPC_TIME, (ushort)mode);
+
+                // Configure the low power period
+                halPN5180.LPCD_SetConfig(Pn5180.LpcdConfig.SET_LPCD_WAKEUPTIME_MS, (ushort)powerDownTimeMs);
 
                 // Configure the low power card detection time
                 halPN5180.LPCD_SetConfig(Pn5180.LpcdConfig.TIME_TO_DETECT, (ushort)detectionTimeUs);
