@@ -165,21 +165,23 @@ namespace PN518SupportTool.Tests
         public void Init_MalformedConfigurationFile_StopsBeforeBoard()
         {
             tool.closePort();
-            InitStopsOn("registersPN518.xml", good => good.Substring(0, good.IndexOf("</Register>")), "Incorrect XML layout");
+            InitStopsOn("registersPN518.xml", 1, good => good.Substring(0, good.IndexOf("</Register>")), "Incorrect XML layout");
             // A data region that lies wholly inside the span of the RF configurations.
-            InitStopsOn("E2PromPN518mapping.xml", good => good.Replace("<Region regionName=\"RFConfiguration\"",
+            InitStopsOn("E2PromPN518mapping.xml", 2, good => good.Replace("<Region regionName=\"RFConfiguration\"",
                 "<Region regionName=\"Inside\" regionOffset=\"0x150\" regionLength=\"0x04\" regionAccess=\"NOT_ACCESSIBLE\" regionType=\"DATA\"></Region>"
                 + "<Region regionName=\"RFConfiguration\""), "interweaving of the regions");
         }
 
-        void InitStopsOn(string fileName, Func<string, string> spoil, string error)
+        void InitStopsOn(string fileName, int steps, Func<string, string> spoil, string error)
         {
             string file = Path.Combine(ConfigDir("ConfigurationXML"), fileName);
             string good = File.ReadAllText(file);
             File.WriteAllText(file, spoil(good));
             try
             {
-                StatusMessage s = tool.initSupportTool().Last();
+                List<StatusMessage> done = tool.initSupportTool();
+                Assert.Equal(steps, done.Count);
+                StatusMessage s = done.Last();
                 Assert.Equal(LogEventType.USER_ERROR, s.getType());
                 Assert.Contains(error, s.getInformation());
                 Assert.Equal(SystemState.NOT_CONNECTED, tool.getState());
